@@ -1,0 +1,69 @@
+using System;
+using System.Data.SqlClient;
+
+namespace mirenix
+{
+	/// <summary>
+	/// Same guard as admin_main: cookie, userid, then adminid and adminLevel in session.
+	/// </summary>
+	public class admin_Sqlcommand : System.Web.UI.Page
+	{
+        public config obj =new config();
+        protected string errmsg="";
+        protected string userid="";
+        protected bool founderr=false;
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+			
+			System.Web.HttpCookie cookie_user = Request.Cookies["bbslogin"];
+			if(cookie_user==null || cookie_user.ToString()=="") 
+			{
+				// Resets bbslogin to empty values before the redirect.
+				System.Web.HttpCookie cookie1 = new System.Web.HttpCookie("bbslogin");
+				cookie1["userid"]="";
+				cookie1["userpassword"]="";
+				cookie1["usergrade"]="0";
+				cookie1["savedate"]="0";
+				Response.Cookies.Add(cookie1);
+				// Client-side redirect with zero delay.
+				Response.Write("<meta http-equiv=refresh content=\"0;URL=login.aspx\">");
+				Response.End();
+			}
+			else
+			{
+				// Throws if the cookie lacks a userid value.
+				userid=cookie_user["userid"].ToString();
+				if(userid == "") 
+				{
+					founderr = true ;
+					errmsg+="<li>您尚未登陆，无权执行此操作！</li>" ;
+				}
+				if(founderr == true) 
+				{
+					Response.Write ("<p align=center><font color=red>"+errmsg+"</font></p>" );
+					Response.End();
+				}
+				else
+				{
+					//判断是否不独立窗口登陆
+					if(Session["adminid"]==null || Session["adminLevel"]==null)
+					{
+						Response.Write("<script>parent.location.href='admin_login.aspx';</script>");
+						Response.End();
+					}
+				}
+			}
+		}
+
+		override protected void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+	}
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Data.SqlClient;
+
+namespace mirenix
+{
+    /// <summary>
+    /// Page guard: login cookie, then non-empty userid, then admin session; each failure ends the
+    /// response.
+    /// </summary>
+    public class admin_main : System.Web.UI.Page
+    {
+        protected string errmsg="";
+        protected string userid="";
+        protected bool founderr=false;
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+ 
+			
+			
+			System.Web.HttpCookie cookie_user = Request.Cookies["bbslogin"];
+			if(cookie_user==null || cookie_user.ToString()=="") 
+			{
+				// Writes an empty bbslogin cookie with grade and savedate 0 before sending the
+				// visitor to the login page.
+				System.Web.HttpCookie cookie1 = new System.Web.HttpCookie("bbslogin");
+				cookie1["userid"]="";
+				cookie1["userpassword"]="";
+				cookie1["usergrade"]="0";
+				cookie1["savedate"]="0";
+				Response.Cookies.Add(cookie1);
+				// Meta refresh with delay 0 redirects from the page body, not via an HTTP
+				// redirect.
+				Response.Write("<meta http-equiv=refresh content=\"0;URL=login.aspx\">");
+				Response.End();
+			}
+			else
+			{
+				// A cookie without a userid value throws here rather than reaching the empty
+				// check.
+				userid=cookie_user["userid"].ToString();
+				if(userid == "") 
+				{
+					founderr = true ;
+					errmsg+="<li>您尚未登陆，无权执行此操作！</li>" ;
+				}
+				if(founderr == true) 
+				{
+					Response.Write ("<p align=center><font color=red>"+errmsg+"</font></p>" );
+					Response.End();
+				}
+				else
+				{
+					//判断是否不独立窗口登陆
+					if(Session["adminid"]==null || Session["adminLevel"]==null)
+					{
+						// Sets the parent frame's location so the admin login replaces the whole
+						// frameset.
+						Response.Write("<script>parent.location.href='admin_login.aspx';</script>");
+						Response.End();
+					}
+				} 
+			}
+		
+		}
+
+		override protected void OnInit(EventArgs e)
+		{
+			// Wires Page_Load to Load before base OnInit runs.
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+    }
+}
