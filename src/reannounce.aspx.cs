@@ -121,7 +121,7 @@ namespace mirenix
 					if(obj.olelogin(userid,userpassword) == false)
 					{
 						founderr = true;
-						errmsg+= "<li>您还尚未登陆，不能回复帖子！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=registser.aspx>注册</a>。</li>";
+						errmsg+= "<li>您还尚未登陆，不能回复帖子！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
 						obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
 					}
 					else

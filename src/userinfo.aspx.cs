@@ -72,7 +72,7 @@ namespace mirenix
 				if (obj.olelogin(username,userpwd)==false)
 				{
 					founderr=true;
-					errmsg=errmsg+"<li>您还没有登陆，不能执行此操作！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=registser.aspx>注册</a>。</li>";
+					errmsg=errmsg+"<li>您还没有登陆，不能执行此操作！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
 					obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());			
 				}
 				else
