@@ -42,9 +42,11 @@ namespace mirenix {
 		protected System.Web.UI.HtmlControls.HtmlSelect Select1;
 		protected System.Web.UI.HtmlControls.HtmlInputText Text1;
 		
-		public string justurl="",userid="",userpassword="",errmsg="";
-		public string classid="";
-		public string boardid="";
+		public string justurl="",userpassword="",errmsg="";
+		// Properties, not fields: Mono's page compiler matches the controls UserID, ClassID, BoardID, RootID to fields without regard to case.
+		public string userid { get; set; } = "";
+		public string classid { get; set; } = "";
+		public string boardid { get; set; } = "";
 
 		protected int intRunTime;
 

@@ -35,12 +35,13 @@ namespace mirenix
 		OleDbDataReader rs;
 		string pagename = "回复帖子";
 		public string justurl = "";
-		public string userid = "";
+		// Properties, not fields: Mono's page compiler matches the controls UserID, ClassID, BoardID, RootID to fields without regard to case.
+		public string userid { get; set; } = "";
 		public string userpassword = "";
 		public string errmsg = "";
-		public string classid="";
-		public string boardid="";
-		public string rootid="";
+		public string classid { get; set; } = "";
+		public string boardid { get; set; } = "";
+		public string rootid { get; set; } = "";
 		public config obj = new config();
 		bool founderr = false;
 		protected int intRunTime;

@@ -97,10 +97,17 @@ namespace mirenix.Tests
 			return Page;
 		}
 
+		// Posts what a browser would send from the last page's first form (text, hidden, password, checked boxes), then the given fields.
 		public string Post(string path, params string[] fields)
 		{
-			var form = Regex.Matches(Page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"")
-				.ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+			var form = new Dictionary<string, string>();
+			foreach (Match m in Regex.Matches(Page.Split("</form>")[0], "<input[^>]*>"))
+			{
+				string Attr(string name) => WebUtility.HtmlDecode(Regex.Match(m.Value, " " + name + "=\"([^\"]*)\"").Groups[1].Value);
+				string type = Attr("type");
+				if (Attr("name") != "" && (type == "text" || type == "hidden" || type == "password" || m.Value.Contains("checked")))
+					form[Attr("name")] = Attr("value");
+			}
 			for (int i = 0; i < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
 			Page = http.PostAsync(site.Url + path, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
 			return Page;
