@@ -31,8 +31,7 @@ namespace mirenix
 			}
 			else
 			{
-				// Throws if the cookie lacks a userid value.
-				userid=cookie_user["userid"].ToString();
+				userid=cookie_user["userid"] ?? "";
 				if(userid == "") 
 				{
 					founderr = true ;

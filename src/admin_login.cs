@@ -43,7 +43,8 @@ using System.Web.Security;
 		
 
 
-    string errmsg="";
+    // A property, not a field: Mono's page compiler matches the control errMsg to fields without regard to case.
+    string errmsg { get; set; } = "";
     bool founderr=false;
 
    public string userid="";

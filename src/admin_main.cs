@@ -35,9 +35,7 @@ namespace mirenix
 			}
 			else
 			{
-				// A cookie without a userid value throws here rather than reaching the empty
-				// check.
-				userid=cookie_user["userid"].ToString();
+				userid=cookie_user["userid"] ?? "";
 				if(userid == "") 
 				{
 					founderr = true ;

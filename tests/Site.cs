@@ -30,9 +30,11 @@ namespace mirenix.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Root, rel)));
 				File.Copy(file, Path.Combine(Root, rel));
 			}
-			// Test-only page: gives this client's session the admin rights that admin_login.aspx grants.
+			// Test-only pages: one gives this client's session the admin rights that admin_login.aspx grants;
+			// the other reads the check code that ValidateCode.aspx drew, as a person reads the image.
 			File.WriteAllText(Path.Combine(Root, "src/test_admin.aspx"),
 				"<%@ Page language=\"c#\" %><% Session[\"adminid\"] = \"admin\"; Session[\"adminLevel\"] = \"true\"; %>ok");
+			File.WriteAllText(Path.Combine(Root, "src/test_code.aspx"), "<%@ Page language=\"c#\" %><%= Session[\"ValidateCode\"] %>");
 			var listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -139,6 +141,14 @@ namespace mirenix.Tests
 			var c = new Client(site);
 			c.Register(userid, userid + "@example.com");
 			c.Login(userid);
+			return c;
+		}
+
+		// A logged-in user whose session holds the admin rights.
+		public static Client Admin(Site site, string userid)
+		{
+			var c = User(site, userid);
+			c.Get("test_admin.aspx");
 			return c;
 		}
 	}

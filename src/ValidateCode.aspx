@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="ValidateCode.aspx.cs" AutoEventWireup="false" Inherits="mirenix.ValidateCode" %>
