@@ -218,7 +218,7 @@ namespace mirenix
 				{
 					classname.Items.Add(new ListItem(rs["class"].ToString(),rs["id"].ToString()));
 					if(rs["id"].ToString()==classid)
-						classname.SelectedItem.Selected=true;
+						classname.SelectedIndex=classname.Items.Count-1;
 				}
 				rs.Close();
 			}
@@ -262,7 +262,7 @@ namespace mirenix
 				classid=0;
 			rs.Close();
 			classid++;
-			add_calssid.Text=classid.ToString();
+			if(!Page.IsPostBack) add_calssid.Text=classid.ToString();
 		}
 
 		public void addclass_click(object sender, System.EventArgs e)
@@ -360,7 +360,7 @@ namespace mirenix
 			else
 				boardid=1;			
 			rs.Close();
-			newboardid.Text=boardid.ToString();
+			if(!Page.IsPostBack) newboardid.Text=boardid.ToString();
 			if(!Page.IsPostBack)
 			{
 				rs=obj.olemycommand("select * from bbsclass order by id desc").ExecuteReader();
@@ -368,7 +368,7 @@ namespace mirenix
 				{
 					classname.Items.Add(new ListItem(rs["class"].ToString(),rs["id"].ToString()));
 					if(rs["id"].ToString()==Request["id"].ToString())
-						classname.SelectedItem.Selected=true;
+						classname.SelectedIndex=classname.Items.Count-1;
 				}
 				rs.Close();
 			}

@@ -110,9 +110,21 @@ namespace mirenix.Tests
 				if (Attr("name") != "" && (type == "text" || type == "hidden" || type == "password" || m.Value.Contains("checked")))
 					form[Attr("name")] = Attr("value");
 			}
+			foreach (Match m in Regex.Matches(Page.Split("</form>")[0], "<select name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+			{
+				Match o = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
+				form[m.Groups[1].Value] = (o.Success ? o : Regex.Match(m.Groups[2].Value, "<option value=\"([^\"]*)\"")).Groups[1].Value;
+			}
 			for (int i = 0; i < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
 			Page = http.PostAsync(site.Url + path, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
 			return Page;
+		}
+
+		// Clicks the first postback link with this text that stands after the given mark, as a grid's edit or page links.
+		public string Click(string path, string text, string after = "", params string[] fields)
+		{
+			string target = Regex.Match(Page.Substring(Page.IndexOf(after)), "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">" + text + "</a>").Groups[1].Value;
+			return Post(path, fields.Concat(new[] { "__EVENTTARGET", target, "__EVENTARGUMENT", "" }).ToArray());
 		}
 
 		public string Cookie(string key)
