@@ -72,7 +72,7 @@ namespace mirenix
 				Http	=	Request.Url.GetLeftPart(System.UriPartial.Path);	
 
 				string[]	words	=	Http.Split('/');
-				int Fileleng	=	words[words.Length-1].Length	+	words[words.Length-2].Length	+1;
+				int Fileleng	=	words[words.Length-1].Length;
 				Http	=	Http.Substring(0,Http.Length-Fileleng);
 				IngUrl.Text=Http+ServerPath.Replace("../","");						
 
@@ -105,7 +105,9 @@ namespace mirenix
 			string root = Path.GetFullPath(Request.PhysicalApplicationPath);
 			if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
 				root += Path.DirectorySeparatorChar;
-			string full = Path.GetFullPath(Server.MapPath(virtualPath));
+			string full = "";
+			try { full = Path.GetFullPath(Server.MapPath(virtualPath)); }
+			catch (HttpException) { }	// MapPath refuses a leading "..": the check below answers it
 			if (full.Length <= root.Length || String.Compare(full, 0, root, 0, root.Length, true) != 0)
 				throw new UnauthorizedAccessException("此文件不能在本系统上编辑！");
 			return full;
