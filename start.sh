@@ -20,6 +20,7 @@ http {
   server {
     listen 127.0.0.1:$port;
     root $PWD/src;
+    charset utf-8;
     location = / { return 302 /index.aspx; }
     location / {
       include /etc/nginx/fastcgi_params;
