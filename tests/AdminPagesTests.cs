@@ -91,7 +91,7 @@ namespace mirenix.Tests
 			Assert.Equal("4|tom,alice", site.Sql("select boardskin,boarduser from bbsboard where boardid=301"));
 			c.Get("admin_board.aspx?action=mode&boardid=301");
 			Assert.Contains("<option selected=\"selected\" value=\"4\">", c.Page);
-			Assert.Contains("tom\r\nalice</textarea>", c.Page.Replace("\r\n", "\n").Replace("\n", "\r\n"));
+			Assert.Contains("tom\nalice</textarea>", c.Page.Replace("\r\n", "\n"));
 		}
 
 		[Fact]

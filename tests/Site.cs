@@ -41,8 +41,6 @@ namespace mirenix.Tests
 			listener.Stop();
 			Url = "http://127.0.0.1:" + port + "/";
 			server = Process.Start(new ProcessStartInfo("bash", Root + "/start.sh " + port) { RedirectStandardOutput = true, RedirectStandardError = true });
-			server.OutputDataReceived += (s, e) => { };
-			server.ErrorDataReceived += (s, e) => { };
 			server.BeginOutputReadLine();
 			server.BeginErrorReadLine();
 			var http = new HttpClient();
