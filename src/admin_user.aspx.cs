@@ -144,9 +144,9 @@ namespace mirenix
 		string mycmd;
 
 		mycmd=
-    "delete from [user] where username=?";
+    "delete from [user] where userid=?";
     mycommand=new OleDbCommand(mycmd,obj.mdbconn);
-	mycommand.Parameters.Add(new OleDbParameter("@username",username));
+	mycommand.Parameters.Add(new OleDbParameter("@userid",userid));
 	mycommand.ExecuteNonQuery();
 
 	    mycmd=

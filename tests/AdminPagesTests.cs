@@ -143,6 +143,19 @@ namespace mirenix.Tests
 		}
 
 		[Fact]
+		public void DeletingAUserRemovesThatUserAloneWhenNamesAreEmpty()
+		{
+			new Client(site).Register("p_del", "del@example.com");
+			site.Sql("insert into topic (userid) values ('p_del');");
+			var c = Client.Admin(site, "p_kip");
+			site.Sql("update [user] set username='' where userid='p_kip'");
+			c.Get("admin_user.aspx");
+			c.Click("admin_user.aspx", "删除", "value=\"p_del\"");
+			Assert.Equal("0|0|1", site.Sql("select (select count(*) from [user] where userid='p_del'),(select count(*) from topic where userid='p_del'),(select count(*) from [user] where userid='p_kip')"));
+			Assert.DoesNotContain("value=\"p_del\"", c.Page);
+		}
+
+		[Fact]
 		public void LinksAreAddedListedEditedAndDeleted()
 		{
 			var c = Client.Admin(site, "p_ivy");
