@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace mirenix.Tests
@@ -21,6 +22,48 @@ namespace mirenix.Tests
 		}
 
 		private string TopicId(string subject) { return site.Sql("select id from topic where title='" + subject + "'"); }
+
+		private string FormAction(Client c) { return Regex.Match(c.Page, "<form method=\"post\" action=\"([^\"]+)\"").Groups[1].Value; }
+
+		[Fact]
+		public void IndexListsTheBoardsAndLogsInThroughItsOwnForm()
+		{
+			new Client(site).Register("f_hal", "hal@example.com");
+			var c = new Client(site);
+			Assert.Contains("<a href=list.aspx?classid=10&boardid=10>灌水乐园</a>", c.Get("index.aspx"));
+			Assert.Contains("登陆成功", c.Post(FormAction(c), "userid", "f_hal", "userpassword", "secret1"));
+			Assert.Equal("f_hal", c.Cookie("userid"));
+		}
+
+		[Fact]
+		public void BoardListsItsTopicsNewestFirst()
+		{
+			var c = Client.User(site, "f_ian");
+			NewTopic(c, "列表一");
+			NewTopic(c, "列表二");
+			c.Get("list.aspx?classid=10&boardid=10");
+			Assert.Contains("<a href=dispbbs.aspx?boardid=10&rootid=" + TopicId("列表二") + ">列表二</a>", c.Page);
+			Assert.True(c.Page.IndexOf("列表二") < c.Page.IndexOf("列表一"));
+			Assert.Contains("<a href=\"announce.aspx?boardid=10\">发表新帖</a>", c.Page);
+			Assert.Contains("该论坛版面不存在", c.Get("list.aspx?boardid=99"));
+			Assert.Contains("请选择您要查看的论坛版面", c.Get("list.aspx"));
+		}
+
+		[Fact]
+		public void TopicPageShowsThePostsCountsAViewAndTakesAQuickReply()
+		{
+			var c = Client.User(site, "f_jay");
+			NewTopic(c, "看帖", "<i>正文</i>");
+			string id = TopicId("看帖"), post = site.Sql("select id from bbs where rootid=" + id);
+			c.Get("dispbbs.aspx?boardid=10&rootid=" + id);
+			Assert.Contains("<i>正文</i>", c.Page);
+			Assert.Contains("<a href=reannounce.aspx?boardid=10&rootid=" + id + "&act=quote&id=" + post + ">引用</a>", c.Page);
+			Assert.Contains("<a href=changeAnn.aspx?boardid=10&id=" + post + ">编辑</a>", c.Page);
+			Assert.Equal("1", site.Sql("select hits from bbs where id=" + post));
+			Assert.Contains("回复帖子成功", c.Post(FormAction(c), "Body", "快回"));
+			Assert.Equal("f_jay|快回|face1.gif", site.Sql("select userid,content,pic from bbs where rootid=" + id + " and type=1"));
+			Assert.Contains("该帖子不存在", c.Get("dispbbs.aspx?boardid=10&rootid=999999"));
+		}
 
 		[Fact]
 		public void NewTopicWritesTheRowsAndRaisesTheCounters()
