@@ -70,7 +70,7 @@ public class login : System.Web.UI.Page
                 obj.open();
                 bool check = false;
                 string userid = Request.Form["userid"];
-                string userpassword = Request.Form["userpassword"];
+                string userpassword = Request.Form["userpassword"] ?? "";
                 string md5password=FormsAuthentication.HashPasswordForStoringInConfigFile(userpassword, "md5");
                 obj.open();
 

@@ -65,6 +65,8 @@ namespace mirenix.Tests
 			Assert.Contains("您输入的密码有误", c.Post("login.aspx?action=fastlogin", "userid", "log_eve", "userpassword", "wrong1"));
 			Assert.Contains("登陆成功", c.Post("login.aspx?action=fastlogin", "userid", "log_eve", "userpassword", "secret1"));
 			Assert.Equal("log_eve", c.Cookie("userid"));
+			// A visitor without the cookie: the refresh that sets it loses the post, and the page answers without it.
+			Assert.Contains("你所输入的登录用户ID不存在", new Client(site).Get("login.aspx?action=fastlogin"));
 		}
 
 		[Fact]
