@@ -7,7 +7,7 @@
 <tr><td align="center" bgcolor="#C7D4E9"><b>出错了</b></td></tr>
 <tr><td bgcolor="#F2F5FA"><asp:Label id="Label1" runat="server" /></td></tr></table></div>
 <div id="main" runat="server">
-<p><a href="reannounce.aspx?boardid=<%=boardid%>&rootid=<%=rootid%>">回复</a> | <a href="announce.aspx?boardid=<%=boardid%>">发表新帖</a></p>
+<p><a href="reannounce.aspx?boardid=<%=boardid%>&rootid=<%=rootid%>">回复</a></p>
 <table cellspacing="1" cellpadding="3" width="97%" align="center" bgcolor="#6687BA" border="0">
 <tr><td colspan="2" bgcolor="#C7D4E9"><b><%=title%></b></td></tr>
 <%=str_body%>
