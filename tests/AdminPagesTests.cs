@@ -38,7 +38,8 @@ namespace mirenix.Tests
 			string original = File.ReadAllText(site.Root + "/src/Web.config");
 			try
 			{
-				Assert.Contains("系统设置修改成功", c.Post("admin_config.aspx", "newsname", "新名字论坛", "Button1", "保存设置"));
+				// The restart that the saved Web.config sets off may cut this answer off (see README): the file and the site tell.
+				try { c.Post("admin_config.aspx", "newsname", "新名字论坛", "Button1", "保存设置"); } catch (System.AggregateException) { }
 				Assert.Contains("value=\"新名字论坛\"", File.ReadAllText(site.Root + "/src/Web.config"));
 				Assert.Contains("<span id=\"bbsname\">新名字论坛</span>", AfterRestart("新名字论坛"));
 				Assert.Contains("value=\"App_Data/mirenix.db\"", File.ReadAllText(site.Root + "/src/Web.config"));
