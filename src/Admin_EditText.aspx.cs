@@ -52,7 +52,7 @@ namespace mirenix
 				if (founderr==true)
 				{
 					Response.Write("<p align=center><font color=red>"	+	errmsg	+	"</font></p>");
-					return;
+					Response.End();
 				}
 				if (Session["adminid"]	==	null	||	Session["adminLevel"]	==	null)//权限不正确
 				{
@@ -198,7 +198,7 @@ namespace mirenix
 
 		private void Button2_Click(object sender, System.EventArgs e)
 		{
-			Response.Write("<script>var win = open('"+IngUrl.Text+"');</script>");						
+			Response.Write("<script>var win = open('"+HttpUtility.JavaScriptStringEncode(IngUrl.Text)+"');</script>");						
 		}
 
 		private void Add_Click(object sender, System.EventArgs e)

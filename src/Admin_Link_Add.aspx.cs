@@ -65,7 +65,7 @@ namespace mirenix
 				if (founderr==true)
 				{
 					Response.Write("<p align=center><font color=red>"	+	errmsg	+	"</font></p>");
-					return;
+					Response.End();
 				}
 
 

@@ -48,6 +48,7 @@ using System.Data.OleDb;
 		if (founderr==true)
 	    	{
 		 	Response.Write("<p align=center><font color=red>"+errmsg+"</font></p>");
+		 	Response.End();
 	    	}
 		else
         	{
@@ -96,7 +97,6 @@ using System.Data.OleDb;
     }
   public void bbslink_Update(Object  sender, DataGridCommandEventArgs E)
   {
-      obj.open();
       String strid=((TextBox)((TableRow) E.Item).Cells[0].Controls[0]).Text ;
       short id=  Int16.Parse(strid) ;
       String thename=  ((TextBox)((TableRow) E.Item).Cells[1].Controls[0]).Text ;
@@ -105,6 +105,7 @@ using System.Data.OleDb;
       String strbbstype=  ((TextBox)((TableRow) E.Item).Cells[4].Controls[0]).Text ;
       short bbstype= short.Parse(strbbstype );
       String logourl= ((TextBox)((TableRow) E.Item).Cells[5].Controls[0]).Text ;
+      obj.open();
       String sql="update [bbslink] set name=?,link=?,bbscontent=?,bbstype=?,bbslogo=? where id=?";
       mycommand = new OleDbCommand(sql, obj.mdbconn);
       mycommand.Parameters.Add(new OleDbParameter("@name",OleDbType.VarWChar)).Value=thename;
@@ -133,10 +134,10 @@ using System.Data.OleDb;
     obj.open();
 	String checkquery="";
 
-	checkquery=((TextBox)((TableRow) E.Item).Cells[1].Controls[0]).Text ;
+	checkquery=((TextBox)((TableRow) E.Item).Cells[0].Controls[0]).Text ;
 
-    mycommand = new OleDbCommand ("delete from [bbslink] where name=?",obj.mdbconn);
-    mycommand.Parameters.Add(new OleDbParameter("@name",OleDbType.VarWChar)).Value=checkquery;
+    mycommand = new OleDbCommand ("delete from [bbslink] where id=?",obj.mdbconn);
+    mycommand.Parameters.Add(new OleDbParameter("@id",OleDbType.SmallInt)).Value=checkquery;
     mycommand.ExecuteNonQuery();
 
       bbslink.EditItemIndex = -1;

@@ -74,6 +74,7 @@ private void Page_Load(System.Object sender, System.EventArgs e)
 		if (founderr==true)
 	    		{
 		   		Response.Write("<p align=center><font color=red>"+errmsg+"</font></p>");
+		   		Response.End();
 	    		}
 		else
 		{
@@ -86,9 +87,9 @@ private void Page_Load(System.Object sender, System.EventArgs e)
                 {
                         main.Visible=false;
                         
-                        if  (Session["doit"]!=null)
+                        if  (Application["doit"]!=null)
                         {
-                              if (Session["doit"].ToString()=="true")
+                              if (Application["doit"].ToString()==DateTime.Today.ToShortDateString())
                               {
                                     Button1.Text="一天只能执行一次该程序";
                                     Button1.Enabled=false;
@@ -155,11 +156,11 @@ if (this.Page.IsPostBack)
 // 发送用户短信
 	 public void SendSys_sms(string user,string thefrom,string thetitle,string thecontent)
 	 {
-	  obj.open();
 	  if (user == null || user == "")
 	   {
 	    return;
 		}
+	  obj.open();
 	  	command=new OleDbCommand ("select userid from [user] where userid = ?",obj.mdbconn);
 	  	command.Parameters.Add (new OleDbParameter ("@userid",OleDbType.VarWChar)).Value =user;
 	  	rs=command.ExecuteReader();
@@ -171,6 +172,7 @@ if (this.Page.IsPostBack)
  	   		{
 		    		rs.Close();
 		    		erruser=erruser+user+", ";
+		    		obj.mdbconn.Close();
 		    		return;
        			}
 
@@ -266,7 +268,7 @@ if (this.Page.IsPostBack)
    	  obj.mdbconn.Close();
       obj.mdbconn.Dispose();
 
-   	  Session.Add("doit","true");
+   	  Application["doit"]=DateTime.Today.ToShortDateString();
 
 	  main.Visible=true;
 	  main.InnerHtml=retu;

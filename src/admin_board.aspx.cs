@@ -81,7 +81,10 @@ namespace mirenix
 					errmsg+="<li>您尚未登陆，无权执行此操作！</li>";
 				}
 				if(founderr)
+				{
 					Response.Write("<p align=center><font color=red>"+errmsg+"</font></p>");
+					Response.End();
+				}
 				else
 				{
 					if(Session["adminid"]==null || Session["adminLevel"]==null)
@@ -322,7 +325,7 @@ namespace mirenix
 			string res="";
 			if(int.Parse(Request["boardskin"].ToString())==4 && (vipuser.Value.ToString()!="" && vipuser.Value.ToString()!=null))
 			{
-				string[] strarray=vipuser.Value.ToString().Split('\n');
+				string[] strarray=vipuser.Value.ToString().Replace("\r","").Split('\n');
 				for(int i=0;i<=strarray.Length-1;i++)
 				{
 					if(strarray.GetValue(i).ToString()!="" && strarray.GetValue(i).ToString()!=null)
@@ -495,10 +498,10 @@ namespace mirenix
 			string[] all=name.Split(',');
 			for(int i=0;i<=all.Length-1;i++)
 			{
-				if(Founder<19)
+				if(all[i]!="")
 				{
 					System.Data.OleDb.OleDbCommand gradecommand=obj.olemycommand("update user set grade=19  where username=?");
-					gradecommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@username",boardname.Text.ToString()));
+					gradecommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@username",all[i]));
 					gradecommand.ExecuteNonQuery();
 				}
 

@@ -67,11 +67,11 @@ namespace mirenix
 				info.Visible = true;
 				pageinfo.Visible = false;
 				selectGrid.Visible = false;
-				if (Request.Params["body"] == null) 
+				if (Request.Form["body"] == null) 
 				{
 					return;		
 				}
-				strSql = Request.Params["body"].ToString().ToLower().Trim().Replace("\"","'");
+				strSql = Request.Form["body"].ToString().Trim();
 			
 
 				//验证是什么操作
@@ -79,10 +79,10 @@ namespace mirenix
 				int index_Update = -1;
 				int index_Insert = -1;
 				int index_Delete = -1;
-				index_Select = strSql.IndexOf("select",0,6);
-				index_Update = strSql.IndexOf("update",0,6);
-				index_Insert = strSql.IndexOf("insert",0,6);
-				index_Delete = strSql.IndexOf("delete",0,6);
+				index_Select = strSql.IndexOf("select",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				index_Update = strSql.IndexOf("update",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				index_Insert = strSql.IndexOf("insert",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				index_Delete = strSql.IndexOf("delete",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
 				if (index_Select == 0) 
 				{
 					doSelect(strSql);
@@ -118,13 +118,13 @@ namespace mirenix
 				selectGrid.DataBind();
 				selectGrid.Visible = true;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=blue>操作成功！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">共提取符合条件的记录 <font color=red></font> 条</td></tr></table>";
+				pageinfo.Text = "<font color=blue>操作成功！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">共提取符合条件的记录 <font color=red></font> 条</td></tr></table>";
 			}
 			catch(Exception e) 
 			{
 				selectGrid.Visible = false;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+e.ToString() + "</td></tr></table>";
+				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+Server.HtmlEncode(e.ToString()) + "</td></tr></table>";
 			}
 			ds.Clear();
 			ds.Dispose();
@@ -143,13 +143,13 @@ namespace mirenix
 				command.ExecuteNonQuery();
 				selectGrid.Visible = true;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=blue>更新数据操作成功！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">共更新符合条件的记录 <font color=red></font> 条</td></tr></table>";
+				pageinfo.Text = "<font color=blue>更新数据操作成功！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">共更新符合条件的记录 <font color=red></font> 条</td></tr></table>";
 			}
 			catch(Exception e) 
 			{
 				selectGrid.Visible = false;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+e.ToString() + "</td></tr></table>";
+				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+Server.HtmlEncode(e.ToString()) + "</td></tr></table>";
 			}
 			command.Dispose();
 			//关闭数据库连接
@@ -166,14 +166,14 @@ namespace mirenix
 				command.ExecuteNonQuery();
 				selectGrid.Visible = true;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=blue>添加数据操作成功！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +"> <font color=red></font> </td></tr></table>";
+				pageinfo.Text = "<font color=blue>添加数据操作成功！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +"> <font color=red></font> </td></tr></table>";
 
 			}
 			catch(Exception e) 
 			{
 				selectGrid.Visible = false;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+e.ToString() + "</td></tr></table>";
+				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+Server.HtmlEncode(e.ToString()) + "</td></tr></table>";
 
 			}
 			command.Dispose();
@@ -191,13 +191,13 @@ namespace mirenix
 				command.ExecuteNonQuery();
 				selectGrid.Visible = true;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=blue>删除操作成功！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">共删除符合条件的记录 <font color=red></font> 条</td></tr></table>";
+				pageinfo.Text = "<font color=blue>删除操作成功！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"90%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">共删除符合条件的记录 <font color=red></font> 条</td></tr></table>";
 			}
 			catch(Exception e) 
 			{
 				selectGrid.Visible = false;
 				pageinfo.Visible = true;
-				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + sql + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+e.ToString() + "</td></tr></table>";
+				pageinfo.Text = "<font color=red>数据库操作错误！ </font>操作语句：" + Server.HtmlEncode(sql) + "<br><br><table cellSpacing=\"1\" cellPadding=\"3\" width=\"95%\" align=\"center\" border=\"0\" bgcolor="+ obj.tablebackcolor +"><tr><td background="+ obj.tabletitlecolor +">"+Server.HtmlEncode(e.ToString()) + "</td></tr></table>";
 			}
 			command.Dispose();
 			//关闭数据库连接

@@ -103,6 +103,8 @@ private void Page_Load(System.Object sender, System.EventArgs e)
 		      {
 		      pageinfo.Visible=true;
 		      this.pageinfo.InnerHtml="<pre><br><font color=red>对不起，您输入的校验码有误！</font></pre>";
+		      rs.Close();
+		      obj.mdbconn.Close();
 		      return;
 		      }
     
@@ -113,12 +115,16 @@ private void Page_Load(System.Object sender, System.EventArgs e)
 		         Session.Add("adminid",adminid.Text);
                  Session.Add("adminLevel", "true");
 		 
+		         rs.Close();
+		         obj.mdbconn.Close();
 	     	     Response.Redirect("admin_main.aspx");
 		        }
 		    else
 		        {
 		         pageinfo.Visible=true;	
 		         this.pageinfo.InnerHtml="<pre><br><font color=red>对不起，您输入的密码有误！</font></pre>";
+		         rs.Close();
+		         obj.mdbconn.Close();
 		        }
 	 	}
 	  else

@@ -65,6 +65,7 @@ private void Page_Load(System.Object sender, System.EventArgs e)
 			if (founderr==true)
 	    	{
 		 		Response.Write("<p align=center><font color=red>"+errmsg+"</font></p>");
+		 		Response.End();
 	    	}
 			else
           		

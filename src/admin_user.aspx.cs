@@ -32,6 +32,11 @@ namespace mirenix
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{ 
+			if (Session["adminid"]==null || Session["adminLevel"]==null)
+			{
+				Response.Write("<script>parent.location.href='admin_login.aspx';</script>");
+				Response.End();
+			}
 		obj.open();
 			if(!this.Page.IsPostBack)
 				BindGrid();
@@ -81,8 +86,6 @@ namespace mirenix
 	//更新操作
 	public void outboxnr_Update(Object sender,DataGridCommandEventArgs E)
 	{
-		obj.open();
-
 		string userid_new=((TextBox)(E.Item.Cells[0].Controls[0])).Text;
 		string username_new=((TextBox)(E.Item.Cells[3].Controls[0])).Text;
 		string myface_new=((TextBox)(E.Item.Cells[7].Controls[0])).Text;
@@ -99,6 +102,7 @@ namespace mirenix
 
 
 		string mycmd;
+		obj.open();
 
 		mycmd="update [user] set zjf=?,applys=?,cyf=?,grade=?,username=?,myface=?,isbest=?,articles=?,delarticles=? where userid=?";
 		mycommand=new OleDbCommand(mycmd,obj.mdbconn);

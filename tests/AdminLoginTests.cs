@@ -34,12 +34,18 @@ namespace mirenix.Tests
 		public void AdminPagesSendVisitorsWithoutTheAdminSessionToTheLogin()
 		{
 			var c = Client.User(site, "a_bob");
-			foreach (string page in new[] { "admin_main.aspx", "admin_pwd.aspx", "admin_Sqlcommand.aspx" })
+			foreach (string page in new[] { "admin_main.aspx", "admin_pwd.aspx", "admin_Sqlcommand.aspx", "admin_user.aspx" })
 				Assert.Contains("parent.location.href='admin_login.aspx'", c.Get(page));
 			var nobody = new Client(site);
 			nobody.Cookies.Add(new Uri(site.Url), new Cookie("bbslogin", "usergrade=0"));
 			Assert.Contains("您尚未登陆，无权执行此操作", nobody.Get("admin_main.aspx"));
 			Assert.Contains("您尚未登陆，无权执行此操作", nobody.Get("admin_Sqlcommand.aspx"));
+			// An admin's form, posted back by a visitor with the default cookie, which names no user: the save handler does not run.
+			var visitor = new Client(site);
+			visitor.Get("index.aspx");
+			visitor.Page = Client.Admin(site, "a_bob2").Get("Admin_Link_Add.aspx");
+			Assert.Contains("您尚未登陆，无权执行此操作", visitor.Post("Admin_Link_Add.aspx", "name", "无权", "link", "http://example.com/", "bbscontent", "x", "bbstype", "1", "btnSave", "添 加"));
+			Assert.Equal("0", site.Sql("select count(*) from bbslink where name='无权'"));
 		}
 
 		[Fact]

@@ -68,11 +68,13 @@ namespace mirenix.Tests
 		public void BoardsAreAddedEditedAndMovedUnderTheirOwnClass()
 		{
 			var c = Client.Admin(site, "p_cat");
-			site.Sql("insert into bbsclass (id,class) values (201,'甲'); insert into bbsclass (id,class) values (202,'乙');");
+			site.Sql("insert into bbsclass (id,class) values (201,'甲'); insert into bbsclass (id,class) values (202,'乙');"
+				+ "insert into [user] (userid,username) values ('p_m1','版主一'); insert into [user] (userid,username) values ('p_m2','版主二');");
 			c.Get("admin_board.aspx?action=add&id=201");
 			Assert.Contains("<option selected=\"selected\" value=\"201\">", c.Page);
-			Assert.Contains("论坛添加成功", c.Post("admin_board.aspx?action=add&id=201", "boardtype", "甲版", "newboardid", "201", "content", "说明", "Button1", "保 存"));
+			Assert.Contains("论坛添加成功", c.Post("admin_board.aspx?action=add&id=201", "boardtype", "甲版", "newboardid", "201", "content", "说明", "boardmaster", "版主一,版主二", "Button1", "保 存"));
 			Assert.Equal("甲版|201|0", site.Sql("select boardname,classid,lockboard from bbsboard where boardid=201"));
+			Assert.Equal("19|19", site.Sql("select (select grade from [user] where userid='p_m1'),(select grade from [user] where userid='p_m2')"));
 			Assert.Contains("您不能指定和别的论坛一样的序号", Board(c, "add&id=202", "boardtype", "乙版", "newboardid", "201", "content", "说明", "Button1", "保 存"));
 			site.Sql("insert into topic (boardid,title) values (201,'t'); insert into bbs (boardid,title) values (201,'t');");
 			c.Get("admin_board.aspx?action=edit&editid=201");
@@ -88,7 +90,7 @@ namespace mirenix.Tests
 		{
 			var c = Client.Admin(site, "p_dan");
 			site.Sql("insert into bbsboard (boardid,boardname,classid) values (301,'模式',1);");
-			Assert.Contains("添加用户：tom,alice", Board(c, "mode&boardid=301", "boardskin", "4", "vipuser", "tom\nalice\n", "Button3", "保 存"));
+			Assert.Contains("添加用户：tom,alice", Board(c, "mode&boardid=301", "boardskin", "4", "vipuser", "tom\r\nalice\r\n", "Button3", "保 存"));
 			Assert.Equal("4|tom,alice", site.Sql("select boardskin,boarduser from bbsboard where boardid=301"));
 			c.Get("admin_board.aspx?action=mode&boardid=301");
 			Assert.Contains("<option selected=\"selected\" value=\"4\">", c.Page);
@@ -174,7 +176,7 @@ namespace mirenix.Tests
 		}
 
 		[Fact]
-		public void StatisticsMoveTodayIntoYesterdayOnceASession()
+		public void StatisticsMoveTodayIntoYesterdayOnceADay()
 		{
 			site.Sql("update bbsboard set todaynum=0; insert into bbsboard (boardid,boardname,classid,todaynum) values (601,'s',1,5);"
 				+ "update bbs_sysconfig set todaynum=5, yestodaynum=2, highnum=3;");
