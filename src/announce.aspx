@@ -19,7 +19,7 @@ function preview() {
 <tr><td bgcolor="#F2F5FA"><asp:Label id="Label2" runat="server" /></td></tr></table></div>
 <div id="main" runat="server">
 <input type="hidden" id="BoardID" runat="server"><input type="hidden" id="ClassID" runat="server">
-<input type="hidden" name="comeurl" value="<%=justurl%>">
+<input type="hidden" name="comeurl" value="<%=Server.HtmlEncode(justurl)%>">
 <table cellspacing="1" cellpadding="3" width="97%" align="center" bgcolor="#6687BA" border="0">
 <tr><td colspan="2" align="center" bgcolor="#C7D4E9"><b>发表新主题</b></td></tr>
 <tr bgcolor="#F2F5FA"><td width="15%">用户名：</td><td><input type="text" id="UserID" readonly runat="server"> 密码：<input type="password" name="userpassword" value="<%=userpassword%>"> <a href="register.aspx">注册新用户</a></td></tr>

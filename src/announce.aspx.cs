@@ -96,6 +96,7 @@ namespace mirenix {
 					rs.Close();
 				} else {
 					rs.Close();
+					obj.mdbconn.Close();
 					Response.Write("<pre><p align=center><font color=red>论坛发生未知错误，请 <a href=index.aspx>返回主页面</a></font></p></pre>");
 					Response.End();
 					return;
@@ -115,7 +116,8 @@ namespace mirenix {
 					cookie["usergrade"]="0";
 					cookie["savedate"]="0";
 					Response.Cookies.Add(cookie);
-					Response.Write("<meta http-equiv=refresh content=\"0;URL="+urladdress+"\">");
+					obj.mdbconn.Close();
+					Response.Write("<meta http-equiv=refresh content=\"0;URL="+HttpUtility.HtmlAttributeEncode(urladdress)+"\">");
 					Response.End();
 					return;
 				}
@@ -124,7 +126,7 @@ namespace mirenix {
 				userpassword=temp["userpassword"].ToString();
 				UserID.Value=userid;
 				int intUsergrade;
-				intUsergrade=int.Parse(temp["usergrade"].ToString());
+				intUsergrade=obj.usergrade(userid);
 				if (!obj.olelogin(userid,userpassword)) {
 					founderr=true;
 					errmsg+="<li>您还尚未登陆，不能回复帖子！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
@@ -141,6 +143,7 @@ namespace mirenix {
 				if (founderr==true) {
 					pageinfo.Visible=true;
 					Label2.Text=errmsg;
+					obj.mdbconn.Close();
 					return;
 				}
 
@@ -159,7 +162,7 @@ namespace mirenix {
 			
 			obj.open();
 			
-			string strCommand="select userpassword from [user] where userid = @userid";
+			string strCommand="select userpassword,grade from [user] where userid = @userid";
 			command=new OleDbCommand(strCommand,obj.mdbconn);
 			command.Parameters.Add(new OleDbParameter("@userid",OleDbType.VarWChar));
 			command.Parameters["@userid"].Value=UserID.Value;
@@ -173,6 +176,7 @@ namespace mirenix {
 				string password;
 				password=Request.Form["userpassword"].ToString();
 				if (password==rs.GetValue(0).ToString() || FormsAuthentication.HashPasswordForStoringInConfigFile(password,"md5")==rs.GetValue(0).ToString()) {
+					int intUsergrade=int.Parse(rs.GetValue(1).ToString());
 					rs.Close();
 					string strsubject="";
 					string strSaveContent="";
@@ -194,10 +198,15 @@ namespace mirenix {
 					} else {
 						strSaveContent=Editor1.Text.ToString().Replace("\"","'");
 					}
+					if (obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),intUsergrade)!="") {
+						founderr=true;
+						errmsg+=obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),intUsergrade);
+					}
 
 					if (founderr==true) {
 						pageinfo.Visible=true;
 						Label2.Text=errmsg;
+						obj.mdbconn.Close();
 						return;
 					}
 					
@@ -234,7 +243,7 @@ namespace mirenix {
 					
 					//取得插入topic表后的ID值
 					int rootid;
-					command=new OleDbCommand("select id from [topic] where userid = @userid and hf = 0 and title = @title",obj.mdbconn);
+					command=new OleDbCommand("select id from [topic] where userid = @userid and hf = 0 and title = @title order by id desc",obj.mdbconn);
 					command.Parameters.Add(new OleDbParameter("@userid",OleDbType.VarWChar));
 					command.Parameters.Add(new OleDbParameter("@title",OleDbType.VarWChar));
 					command.Parameters["@userid"].Value=UserID.Value.ToString();

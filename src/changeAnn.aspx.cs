@@ -57,7 +57,7 @@ namespace mirenix
 			if(Request.ServerVariables["HTTP_REFERER"]==null)
 				justurl="index.aspx";
 			else
-				justurl=Request.ServerVariables["HTTP_REFERER"].ToString();
+				justurl=obj.LocalUrl(Request.ServerVariables["HTTP_REFERER"].ToString());
 			pageinfo.Visible=false;
 			main.Visible=false;
 			success.Visible=false;
@@ -107,6 +107,7 @@ namespace mirenix
 					else
 					{
 						rs.Close();
+						obj.mdbconn.Close();
 						Response.Write("<pre><p align=center><font color=red>论坛发生未知错误，请 <a href=index.aspx>返回主页面</a></font></p></pre>");
 						Response.End();
 						return;
@@ -126,14 +127,15 @@ namespace mirenix
 						delbbslogin["savedate"] = "0";
 						Response.Cookies.Add(delbbslogin); 
 						
-						Response.Write("<meta http-equiv=refresh content=\"0;URL=" + selfurl + "\">");
+						obj.mdbconn.Close();
+						Response.Write("<meta http-equiv=refresh content=\"0;URL=" + HttpUtility.HtmlAttributeEncode(selfurl) + "\">");
 						Response.End();
 						return;
 					}
 					userid = userCookie["userid"].ToString();
 					userpassword = userCookie["userpassword"].ToString();
 					_UserID.Value = userid;
-					int intgrade = int.Parse(userCookie["usergrade"].ToString());
+					int intgrade = obj.usergrade(userid);
 					//验证用户信息
 					if(!obj.olelogin(userid,userpassword))
 					{
@@ -150,6 +152,7 @@ namespace mirenix
 					{
 						pageinfo.Visible = true;
 						Label2.Text = errmsg;
+						obj.mdbconn.Close();
 						return;
 					}
 					else
@@ -188,6 +191,7 @@ namespace mirenix
 							{
 								pageinfo.Visible = true;
 								Label2.Text = errmsg;
+								obj.mdbconn.Close();
 								return;
 							}
 						}
@@ -310,22 +314,24 @@ namespace mirenix
                                 + " articleid = @articleid"
                                 + ", title = @title"
                                 + ", adduser = @adduser"
-                                + " where boardid = @boardid";
+                                + " where boardid = @boardid and articleid = @articleid";
                             command = new OleDbCommand(sql, obj.mdbconn);
                             command.Parameters.Add(new OleDbParameter("@articleid", OleDbType.Integer)).Value = int.Parse(RootID.Value.ToString());
                             command.Parameters.Add(new OleDbParameter("@title", OleDbType.VarChar)).Value = subject.Value;
                             command.Parameters.Add(new OleDbParameter("@adduser", OleDbType.VarChar)).Value = _UserID.Value;
                             command.Parameters.Add(new OleDbParameter("@boardid", OleDbType.Integer)).Value = int.Parse(boardid);
+                            command.Parameters.Add(new OleDbParameter("@articleid", OleDbType.Integer)).Value = int.Parse(RootID.Value.ToString());
                             command.ExecuteNonQuery();
                         }
 
 
-                        justurl = Request.Form["comeurl"].ToString();
+                        justurl = obj.LocalUrl(Request.Form["comeurl"].ToString());
                         //show ok information
                         pageinfo.Visible = false;
                         main.Visible = false;
                         success.Visible = true;
-                        Label3.Text = obj.finsishetr("帖子修改成功！", justurl, "<li><a href=list.aspx?classid=" + _ClassID.Value + "&boardid=" + _BoardID.Value + ">『" + obj.getname(int.Parse(_BoardID.Value.ToString()), 2) + "』</a></li><li><a href=" + justurl + ">您所修改的帖子</a></li>");
+                        string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
+                        Label3.Text = obj.finsishetr("帖子修改成功！", encodedurl, "<li><a href=list.aspx?classid=" + _ClassID.Value + "&boardid=" + _BoardID.Value + ">『" + obj.getname(int.Parse(_BoardID.Value.ToString()), 2) + "』</a></li><li><a href=\"" + encodedurl + "\">您所修改的帖子</a></li>");
                     }
                 }
                 else

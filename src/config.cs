@@ -68,6 +68,15 @@ namespace mirenix
 			command.ExecuteNonQuery();
 		}
 
+		//用户的等级，取自用户表（cookie 里的等级由浏览器改得了）
+		public int usergrade(string userid)
+		{
+			open();
+			OleDbCommand command = new OleDbCommand("select grade from [user] where userid = ?", mdbconn);
+			command.Parameters.AddWithValue("?", userid);
+			return Convert.ToInt32(command.ExecuteScalar() ?? 0);
+		}
+
 		//用户等级名称
 		public string grade(int grade, int way)
 		{
@@ -117,6 +126,30 @@ namespace mirenix
 		public string finsishetr(string title, string url, string items)
 		{
 			return "<meta http-equiv=refresh content=\"3;URL=" + url + "\"><table cellSpacing=1 cellPadding=3 width=97% align=center bgColor=" + tablebackcolor + " border=0><tr><td background=" + tabletitlecolor + " align=center><b>" + title + "</b></td></tr><tr><td width=100% bgColor=" + tablebodycolor + "><br><ul>" + items + "</ul>三秒后自动返回。</td></tr></table>";
+		}
+
+		//返回地址只留本站的，别的站点换成首页
+		public string LocalUrl(string url)
+		{
+			if (string.IsNullOrEmpty(url))
+			{
+				return "index.aspx";
+			}
+			Uri uri;
+			if (Uri.TryCreate(url, UriKind.Absolute, out uri))
+			{
+				if ((uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+					&& string.Equals(uri.Host, HttpContext.Current.Request.Url.Host, StringComparison.OrdinalIgnoreCase))
+				{
+					return url;
+				}
+				return "index.aspx";
+			}
+			if (url.StartsWith("//") || url.StartsWith("\\") || url.StartsWith("/\\"))
+			{
+				return "index.aspx";
+			}
+			return url;
 		}
 
 		public OleDbCommand olemycommand(string sql)

@@ -16,7 +16,7 @@
 <asp:ListItem Value="0">不保存</asp:ListItem><asp:ListItem Value="1">保存一天</asp:ListItem>
 <asp:ListItem Value="30">保存一月</asp:ListItem><asp:ListItem Value="365">保存一年</asp:ListItem>
 </asp:DropDownList></td></tr>
-<tr bgcolor="#F2F5FA"><td colspan="2" align="center"><input type="hidden" name="comeurl" value="<%=justurl%>">
+<tr bgcolor="#F2F5FA"><td colspan="2" align="center"><input type="hidden" name="comeurl" value="<%=Server.HtmlEncode(justurl)%>">
 <asp:Button id="button1" Text="登 陆" OnClick="login_click" runat="server" /> <a href="register.aspx">注册新用户</a></td></tr>
 </table>
 </div>

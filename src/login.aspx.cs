@@ -36,7 +36,7 @@ public class login : System.Web.UI.Page
     {
             if (Request.ServerVariables["HTTP_REFERER"] != null )
             {
-                justurl = LocalUrl(Request.ServerVariables["HTTP_REFERER"].ToString());
+                justurl = obj.LocalUrl(Request.ServerVariables["HTTP_REFERER"].ToString());
             }
             else
             {
@@ -81,6 +81,8 @@ public class login : System.Web.UI.Page
                 {
                     pageinfo.Visible = true;
                     pageinfo.InnerHtml = "<pre><br><font color=red>对不起，你所输入的登录用户ID不存在，请 <a href=register.aspx>注册</a>。</font></pre>";
+                    rs.Close();
+                    obj.mdbconn.Close();
                     return;
                 }
                 else
@@ -89,6 +91,8 @@ public class login : System.Web.UI.Page
                     {
                         pageinfo.Visible = true;
                         pageinfo.InnerHtml = "<pre><br><font color=red>对不起，您输入的密码有误！！</font></pre>";
+                        rs.Close();
+                        obj.mdbconn.Close();
                         return;
                     }
                     else
@@ -112,6 +116,8 @@ public class login : System.Web.UI.Page
                         {
                             pageinfo.Visible = true;
                             pageinfo.InnerHtml = "<pre><br><font color=red>对不起，您的帐号已经被锁定，请联系管理员！</font></pre>";
+                            rs.Close();
+                            obj.mdbconn.Close();
                             return;
                         }
                     }
@@ -119,6 +125,8 @@ public class login : System.Web.UI.Page
                     {
                         pageinfo.Visible = true;
                         pageinfo.InnerHtml = "<pre><br><font color=red>对不起，您的论坛服务尚未开通!</font></pre>";
+                        rs.Close();
+                        obj.mdbconn.Close();
                         return;
                     }
                     ////记录并显示用户登录信息///////////////////////////////////
@@ -183,6 +191,8 @@ public class login : System.Web.UI.Page
         {
             pageinfo.Visible = true;
             pageinfo.InnerHtml = "<pre><br><font color=red>对不起，你所输入的登录用户ID不存在，请 <a href=register.aspx>注册</a>。</font></pre>";
+            rs.Close();
+            obj.mdbconn.Close();
         }
         else
         {
@@ -190,6 +200,8 @@ public class login : System.Web.UI.Page
             {
                 pageinfo.Visible = true;
                 pageinfo.InnerHtml = "<pre><br><font color=red>对不起，您输入的密码有误！！</font></pre>";
+                rs.Close();
+                obj.mdbconn.Close();
             }
             else
             {
@@ -213,6 +225,8 @@ public class login : System.Web.UI.Page
                 {
                     pageinfo.Visible = true;
                     pageinfo.InnerHtml = "<pre><br><font color=red>对不起，您的帐号已经被锁定，请联系管理员！</font></pre>";
+                    rs.Close();
+                    obj.mdbconn.Close();
                     return;
                 }
             }
@@ -220,6 +234,8 @@ public class login : System.Web.UI.Page
             {
                 pageinfo.Visible = true;
                 pageinfo.InnerHtml = "<pre><br><font color=red>对不起，您的论坛服务尚未开通!</a></font></pre>";
+                rs.Close();
+                obj.mdbconn.Close();
                 return;
             }
             //记录并显示用户登录信息///////////////////////////////////
@@ -268,7 +284,7 @@ public class login : System.Web.UI.Page
                 command.Parameters.AddWithValue("?", pagename);
                 command.ExecuteNonQuery();
             }
-            justurl = LocalUrl(Request.Form["comeurl"].ToString());
+            justurl = obj.LocalUrl(Request.Form["comeurl"].ToString());
             string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
             successinfo.Text = obj.finsishetr("登陆成功！", encodedurl, "<li><a href=\"" + encodedurl + "\">您刚才访问得页面</a></li>");
             pageinfo.Visible = false;
@@ -278,29 +294,6 @@ public class login : System.Web.UI.Page
             obj.mdbconn.Close();
             obj.mdbconn.Dispose();
         }
-    }
-
-    private string LocalUrl(string url)
-    {
-        if (string.IsNullOrEmpty(url))
-        {
-            return "index.aspx";
-        }
-        Uri uri;
-        if (Uri.TryCreate(url, UriKind.Absolute, out uri))
-        {
-            if ((uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
-                && string.Equals(uri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase))
-            {
-                return url;
-            }
-            return "index.aspx";
-        }
-        if (url.StartsWith("//") || url.StartsWith("\\") || url.StartsWith("/\\"))
-        {
-            return "index.aspx";
-        }
-        return url;
     }
 
     protected override void OnInit(EventArgs e)

@@ -48,7 +48,7 @@ namespace mirenix
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if(Request.ServerVariables["HTTP_REFERER"]==null)justurl="index.aspx";else justurl = Request.ServerVariables["HTTP_REFERER"].ToString();
+			if(Request.ServerVariables["HTTP_REFERER"]==null)justurl="index.aspx";else justurl = obj.LocalUrl(Request.ServerVariables["HTTP_REFERER"].ToString());
 			pageinfo.Visible = false;
 			main.Visible = false;
 			success.Visible = false;
@@ -90,6 +90,7 @@ namespace mirenix
 				else
 				{
 					rs.Close();
+					obj.mdbconn.Close();
 					Response.Write("<pre><p align=center><font color=red>论坛发生未知错误，请 <a href=index.aspx>返回主页面</a></font></p></pre>");
 					Response.End();
 					return;
@@ -110,7 +111,8 @@ namespace mirenix
 					mycookie["usergrade"] = "0";
 					mycookie["savedate"] = "0";
 					Response.Cookies.Add(mycookie);
-					Response.Write("<meta http-equiv=refresh content=\"0;URL=" + myjumpurl + "\">");
+					obj.mdbconn.Close();
+					Response.Write("<meta http-equiv=refresh content=\"0;URL=" + HttpUtility.HtmlAttributeEncode(myjumpurl) + "\">");
 					Response.End();
 				}
 				else
@@ -118,7 +120,7 @@ namespace mirenix
 					userid = bbscookie["userid"].ToString();
 					userpassword = bbscookie["userpassword"].ToString();
 					UserID.Value = userid;
-					int usergroup = int.Parse(bbscookie["usergrade"].ToString());
+					int usergroup = obj.usergrade(userid);
 					if(obj.olelogin(userid,userpassword) == false)
 					{
 						founderr = true;
@@ -177,6 +179,7 @@ namespace mirenix
 									{
 										pageinfo.Visible = true;
 										Label2.Text = errmsg;
+										obj.mdbconn.Close();
 										return;
 									}
 									int rm_email = 0;
@@ -245,12 +248,13 @@ namespace mirenix
 									command.ExecuteNonQuery();
 									strselectsql = "update [user] set articles = articles + 1,cyf = cyf + 1 where userid = @userid";
 									command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
-									command.Parameters.Add(new OleDbParameter("@userid",userid));
+									command.Parameters.Add(new OleDbParameter("@userid",Request.Form["userid"].ToString()));
 									command.ExecuteNonQuery();
 									pageinfo.Visible = false;
 									main.Visible = false;
 									success.Visible = true;
-									Label3.Text = obj.finsishetr("回复帖子成功！",justurl,"<li><a href=list.aspx?classid="+Request.Form["classid"].ToString()+"&boardid="+Request.Form["boardid"].ToString()+">『"+obj.getname(int.Parse(Request.Form["boardid"].ToString()),2)+"』</a></li><li><a href="+justurl+">您所回复的帖子</a></li>");
+									string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
+									Label3.Text = obj.finsishetr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(Request.Form["classid"].ToString())+"&boardid="+int.Parse(Request.Form["boardid"].ToString())+">『"+obj.getname(int.Parse(Request.Form["boardid"].ToString()),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
 								}
 								else
 								{
@@ -263,6 +267,7 @@ namespace mirenix
 							{
 								pageinfo.Visible = true;
 								Label2.Text = errmsg;
+								obj.mdbconn.Close();
 								return;
 							}
 						}
@@ -422,11 +427,12 @@ namespace mirenix
 					command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
 					command.Parameters.Add(new OleDbParameter("@userid",userid));
 					command.ExecuteNonQuery();
-					justurl = Request.Form["comeurl"].ToString();
+					justurl = obj.LocalUrl(Request.Form["comeurl"].ToString());
 					pageinfo.Visible = false;
 					main.Visible = false;
 					success.Visible = true;
-					Label3.Text = obj.finsishetr("回复帖子成功！",justurl,"<li><a href=list.aspx?classid="+ClassID.Value+"&boardid="+BoardID.Value+">『"+obj.getname(int.Parse(BoardID.Value.ToString()),2)+"』</a></li><li><a href="+justurl+">您所回复的帖子</a></li>");
+					string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
+					Label3.Text = obj.finsishetr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(ClassID.Value.ToString())+"&boardid="+int.Parse(BoardID.Value.ToString())+">『"+obj.getname(int.Parse(BoardID.Value.ToString()),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
 				}
 				else
 				{

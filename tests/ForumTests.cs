@@ -78,6 +78,8 @@ namespace mirenix.Tests
 			string[] b = before.Split('|'), a = site.Sql("select topicnum,bbsnum from bbs_sysconfig").Split('|');
 			Assert.Equal(int.Parse(b[0]) + 1, int.Parse(a[0]));
 			Assert.Equal(int.Parse(b[1]) + 1, int.Parse(a[1]));
+			NewTopic(c, "第一个主题", "又一次");
+			Assert.Equal("又一次", site.Sql("select content from bbs where rootid=(select max(id) from topic where title='第一个主题')"));
 		}
 
 		[Fact]
@@ -88,6 +90,8 @@ namespace mirenix.Tests
 			Assert.Contains("请输入您要发帖子的内容", NewTopic(c, "empty", ""));
 			Assert.Contains("主题长度不得超过", NewTopic(c, new string('长', 26)));
 			Assert.Contains("该论坛版面已被锁定", c.Get("announce.aspx?boardid=11"));
+			c.Get("announce.aspx?boardid=10");
+			Assert.Contains("该论坛版面已被锁定", c.Post("announce.aspx?boardid=10", "BoardID", "11", "subject", "锁着", "Editor1", "y", "Expression", "face2.gif"));
 			Assert.Contains("论坛发生未知错误", c.Get("announce.aspx?boardid=99"));
 			c.Get("announce.aspx?boardid=10");
 			Assert.Contains("该用户输入的密码错误", c.Post("announce.aspx?boardid=10", "subject", "x", "Editor1", "y", "userpassword", "wrong"));
@@ -104,8 +108,12 @@ namespace mirenix.Tests
 			c.Get("reannounce.aspx?boardid=10&rootid=" + id + "&act=quote&id=" + post);
 			Assert.Contains("[quote]原文[/quote]</textarea>", c.Page);
 			Assert.Contains("请输入您要回复的帖子的内容", c.Post("reannounce.aspx?boardid=10&rootid=" + id, "Editor1", ""));
+			var login = c.Cookies.GetCookies(new System.Uri(site.Url))["bbslogin"];
+			login.Value = login.Value.Replace("usergrade=1", "usergrade=19");
 			c.Get("reannounce.aspx?boardid=10&rootid=" + id);
-			Assert.Contains("回复帖子成功", c.Post("reannounce.aspx?boardid=10&rootid=" + id, "Editor1", "我的回复"));
+			Assert.Equal("注册用户", site.Sql("select userclass from online where userid='f_cat'"));
+			Assert.Contains("回复帖子成功", c.Post("reannounce.aspx?boardid=10&rootid=" + id, "Editor1", "我的回复", "comeurl", "http://example.org/"));
+			Assert.DoesNotContain("example.org", c.Page);
 			Assert.Equal("1|我的回复", site.Sql("select type,content from bbs where rootid=" + id + " and type=1"));
 			Assert.Equal("1|f_cat|我的回复", site.Sql("select hf,lastuserid,lastcontent from topic where id=" + id));
 			Assert.Equal("1", site.Sql("select hf from bbs where rootid=" + id + " and type=0"));
@@ -148,8 +156,10 @@ namespace mirenix.Tests
 		{
 			var c = Client.User(site, "f_fay");
 			NewTopic(c, "资料里的主题");
+			site.Sql("update [user] set username='Tom & <Jerry>' where userid='f_fay'");
 			c.Get("userinfo.aspx?u=f_fay");
 			Assert.Contains("f_fay@example.com", c.Page);
+			Assert.Contains("Tom &amp; &lt;Jerry&gt;", c.Page);
 			Assert.Contains("资料里的主题</a>", c.Page);
 			Assert.Contains("文章 1 篇", c.Page);
 			Assert.Contains("无此用户的身份资料", c.Get("userinfo.aspx?u=nobody_here"));
