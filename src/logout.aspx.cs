@@ -18,11 +18,11 @@ public class logout : System.Web.UI.Page
     
     private void Page_Load(object sender, EventArgs e)
     {
-        HttpCookie cookiebbslogin = Request.Cookies["bbslogin"];
+        HttpCookie cookiebbslogin = Request.Cookies["bbslogin"] ?? new HttpCookie("bbslogin");
         obj.open();
         //删除在线用户表的“本用户登录记录”
         command = new OleDbCommand("delete * from [online] where userid=?", obj.mdbconn);
-        command.Parameters.AddWithValue("?", cookiebbslogin["userid"].ToString());
+        command.Parameters.AddWithValue("?", cookiebbslogin["userid"] ?? "");
         command.ExecuteNonQuery();
 
         command.Dispose();

@@ -130,7 +130,7 @@ namespace mirenix
 				agree.Visible = false;
 				reg2.Visible = false;
 			}
-			mycommand.Dispose();
+			if(mycommand != null) mycommand.Dispose();
 			obj.mdbconn.Close();
 			obj.mdbconn.Dispose();
 			intRunTime = (int)(DateTime.Now - obj.dtStartTime).TotalMilliseconds;

@@ -58,7 +58,7 @@ namespace mirenix
 				Cookie["usergrade"]="0";
 				Cookie["savedate"] = "0";
 				Response.Cookies.Add(Cookie);
-				Response.Write("<meta http-equiv=refresh content=\"0;URL=" + gotoURL + "\">");
+				Response.Write("<meta http-equiv=refresh content=\"0;URL=" + HttpUtility.HtmlAttributeEncode(gotoURL) + "\">");
 				Response.End();
 			}
 			else
@@ -79,6 +79,7 @@ namespace mirenix
 						pageinfo.Visible=false;
 						main.Visible=false;
 						searchform.Visible=true;
+						obj.mdbconn.Close();
 						return;
 					}
 					else
@@ -138,7 +139,7 @@ namespace mirenix
 						break;
 				}
 
-				int grade=int.Parse(aCookie["usergrade"].ToString());
+				int grade=obj.usergrade(username);
 				if (obj.olelogin(username,userpwd)==false)
 				{
 					founderr=true;
@@ -187,6 +188,7 @@ namespace mirenix
 		 			intTotalRecord = 0; //设置记录总数为0
 					strPages.Append("[0]");
 					main.Visible=true;
+					obj.mdbconn.Close();
 				}
 				else  //如果记录总数不为0
 				{

@@ -56,7 +56,7 @@ namespace mirenix
 				Cookie["usergrade"]="0";
 				Cookie["savedate"] = "0";
 				Response.Cookies.Add(Cookie);
-				Response.Write("<meta http-equiv=refresh content=\"0;URL=" + gotoURL + "\">");
+				Response.Write("<meta http-equiv=refresh content=\"0;URL=" + HttpUtility.HtmlAttributeEncode(gotoURL) + "\">");
 				Response.End();
 			}
 			else
@@ -68,7 +68,7 @@ namespace mirenix
 				main.Visible=false;
 				obj.open();
 
-				int grade=int.Parse(aCookie["usergrade"].ToString());
+				int grade=obj.usergrade(username);
 				if (obj.olelogin(username,userpwd)==false)
 				{
 					founderr=true;
@@ -95,6 +95,7 @@ namespace mirenix
 					pageinfo.Visible=true;
 					main.Visible=false;
 					Label1.Text=errmsg;
+					obj.mdbconn.Close();
 				}
 				else
 				{
@@ -104,16 +105,16 @@ namespace mirenix
 					rs=command.ExecuteReader();
 					if(rs.Read())
 					{
-						strName=rs["userid"].ToString();
-						strUserName=rs["username"].ToString();
-						strFace=(rs["myface"].ToString()=="")?"无头像":"<img src='"+rs["myface"].ToString()+"' border=0 width=64 hspace=2 align=absmiddle>";
-						strSex=rs["sex"].ToString();
-						strBirth=rs["birthday"].ToString();						
-						strEmail=(rs["email"].ToString()!="")?"<a href=\"mailto:"+rs["email"].ToString()+"\">"+rs["email"].ToString()+"</a>":strEmail;;
-						strQQ=(rs["oicq"].ToString()!="")?rs["oicq"].ToString():strQQ;
-						strICQ=(rs["icq"].ToString()!="")?rs["icq"].ToString():strICQ;
-						strMSN=(rs["msn"].ToString()!="")?rs["msn"].ToString():strMSN;
-						strHomePage=(rs["homepage"].ToString()!="")?"<a href=\""+rs["homepage"].ToString()+"\" target=_blank>"+rs["homepage"].ToString()+"</a>":strHomePage;
+						strName=Server.HtmlEncode(rs["userid"].ToString());
+						strUserName=Server.HtmlEncode(rs["username"].ToString());
+						strFace=(rs["myface"].ToString()=="")?"无头像":"<img src='"+Server.HtmlEncode(rs["myface"].ToString())+"' border=0 width=64 hspace=2 align=absmiddle>";
+						strSex=Server.HtmlEncode(rs["sex"].ToString());
+						strBirth=Server.HtmlEncode(rs["birthday"].ToString());						
+						strEmail=(rs["email"].ToString()!="")?"<a href=\"mailto:"+Server.HtmlEncode(rs["email"].ToString())+"\">"+Server.HtmlEncode(rs["email"].ToString())+"</a>":strEmail;;
+						strQQ=(rs["oicq"].ToString()!="")?Server.HtmlEncode(rs["oicq"].ToString()):strQQ;
+						strICQ=(rs["icq"].ToString()!="")?Server.HtmlEncode(rs["icq"].ToString()):strICQ;
+						strMSN=(rs["msn"].ToString()!="")?Server.HtmlEncode(rs["msn"].ToString()):strMSN;
+						strHomePage=(rs["homepage"].ToString()!="")?"<a href=\""+Server.HtmlEncode(rs["homepage"].ToString())+"\" target=_blank>"+Server.HtmlEncode(rs["homepage"].ToString())+"</a>":strHomePage;
 
 						rs.Close();
 						pageinfo.Visible=false;
@@ -177,6 +178,7 @@ namespace mirenix
 					pageinfo.Visible=true;
 					main.Visible=false;
 					Label1.Text=errmsg;
+					obj.mdbconn.Close();
 				}
 				else
 				{
@@ -197,7 +199,7 @@ namespace mirenix
 		public int getPercent(int delarticles,int articles)
 		{
 			int pc=0;
-			if(articles==0||delarticles==0)
+			if(delarticles==0)
 			{
 				pc=0;
 			}

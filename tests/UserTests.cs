@@ -30,6 +30,7 @@ namespace mirenix.Tests
 			c.Register("reg_bob", "bob@example.com");
 			Assert.Contains("你所注册的用户名已经存在", c.Register("reg_bob", "bob2@example.com"));
 			Assert.Contains("该Email地址已经被注册", c.Register("reg_bob2", "bob@example.com"));
+			Assert.Contains("submitform", c.Register("reg_bob3", "bob3@example.com", "short"));
 			Assert.Equal("1", site.Sql("select count(*) from [user] where userid like 'reg_bob%'"));
 		}
 
@@ -78,6 +79,7 @@ namespace mirenix.Tests
 			Assert.Equal("0", site.Sql("select count(*) from online where userid='log_fay'"));
 			Assert.Equal("", c.Cookie("userid"));
 			Assert.Contains("URL=index.aspx", c.Page);
+			Assert.Contains("退出登陆", new Client(site).Get("logout.aspx"));
 		}
 	}
 }
