@@ -162,7 +162,7 @@ namespace mirenix {
 			
 			obj.open();
 			
-			string strCommand="select userpassword,grade from [user] where userid = @userid";
+			string strCommand="select userpassword from [user] where userid = @userid";
 			command=new OleDbCommand(strCommand,obj.mdbconn);
 			command.Parameters.Add(new OleDbParameter("@userid",OleDbType.VarWChar));
 			command.Parameters["@userid"].Value=UserID.Value;
@@ -176,7 +176,6 @@ namespace mirenix {
 				string password;
 				password=Request.Form["userpassword"].ToString();
 				if (password==rs.GetValue(0).ToString() || FormsAuthentication.HashPasswordForStoringInConfigFile(password,"md5")==rs.GetValue(0).ToString()) {
-					int intUsergrade=int.Parse(rs.GetValue(1).ToString());
 					rs.Close();
 					string strsubject="";
 					string strSaveContent="";
@@ -198,9 +197,9 @@ namespace mirenix {
 					} else {
 						strSaveContent=Editor1.Text.ToString().Replace("\"","'");
 					}
-					if (obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),intUsergrade)!="") {
+					if (obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),obj.usergrade(UserID.Value.ToString()))!="") {
 						founderr=true;
-						errmsg+=obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),intUsergrade);
+						errmsg+=obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),obj.usergrade(UserID.Value.ToString()));
 					}
 
 					if (founderr==true) {
