@@ -89,7 +89,7 @@ namespace mirenix
 						}
 						catch(Exception Exp)
 						{
-							Massage.Text=Exp.Message.ToString();						
+							Massage.Text=Exp.Message;						
 						}
 					}
 					else
@@ -185,7 +185,7 @@ namespace mirenix
 					}
 					catch(Exception	Exp)
 					{						
-						Massage.Text=Exp.Message.ToString();						
+						Massage.Text=Exp.Message;						
 					}
 				}
 				else

@@ -97,14 +97,14 @@ using System.Data.OleDb;
     }
   public void bbslink_Update(Object  sender, DataGridCommandEventArgs E)
   {
-      String strid=((TextBox)((TableRow) E.Item).Cells[0].Controls[0]).Text ;
+      String strid=((TextBox)E.Item.Cells[0].Controls[0]).Text ;
       short id=  Int16.Parse(strid) ;
-      String thename=  ((TextBox)((TableRow) E.Item).Cells[1].Controls[0]).Text ;
-      String link=  ((TextBox)((TableRow) E.Item).Cells[2].Controls[0]).Text ;
-      String bbscontent=  ((TextBox)((TableRow) E.Item).Cells[3].Controls[0]).Text ;
-      String strbbstype=  ((TextBox)((TableRow) E.Item).Cells[4].Controls[0]).Text ;
+      String thename=  ((TextBox)E.Item.Cells[1].Controls[0]).Text ;
+      String link=  ((TextBox)E.Item.Cells[2].Controls[0]).Text ;
+      String bbscontent=  ((TextBox)E.Item.Cells[3].Controls[0]).Text ;
+      String strbbstype=  ((TextBox)E.Item.Cells[4].Controls[0]).Text ;
       short bbstype= short.Parse(strbbstype );
-      String logourl= ((TextBox)((TableRow) E.Item).Cells[5].Controls[0]).Text ;
+      String logourl= ((TextBox)E.Item.Cells[5].Controls[0]).Text ;
       obj.open();
       String sql="update [bbslink] set name=?,link=?,bbscontent=?,bbstype=?,bbslogo=? where id=?";
       mycommand = new OleDbCommand(sql, obj.mdbconn);
@@ -134,7 +134,7 @@ using System.Data.OleDb;
     obj.open();
 	String checkquery="";
 
-	checkquery=((TextBox)((TableRow) E.Item).Cells[0].Controls[0]).Text ;
+	checkquery=((TextBox)E.Item.Cells[0].Controls[0]).Text ;
 
     mycommand = new OleDbCommand ("delete from [bbslink] where id=?",obj.mdbconn);
     mycommand.Parameters.Add(new OleDbParameter("@id",OleDbType.SmallInt)).Value=checkquery;
@@ -149,7 +149,7 @@ using System.Data.OleDb;
      protected void Sort_Grid(System.Object Sender, DataGridSortCommandEventArgs e)
      {
    			DataView dv = new DataView(GetProductData().Tables["name"]);
-			dv.Sort = e.SortExpression.ToString();
+			dv.Sort = e.SortExpression;
 			bbslink.DataSource = dv;
 			bbslink.DataBind();
    }

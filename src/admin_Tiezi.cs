@@ -102,7 +102,7 @@ if (this.Page.IsPostBack)
 {
   String userName="";
 
-  if (touser.Value.ToString()=="[所有人]")
+  if (touser.Value=="[所有人]")
     {
    obj.open();
 	  	command=new OleDbCommand ("select userid from [user] where lockuser <> 1",obj.mdbconn);
@@ -123,7 +123,7 @@ if (this.Page.IsPostBack)
    }
   else
    {	
-   userName=touser.Value.ToString();	 
+   userName=touser.Value;	 
    }
  
  String title=topic.Value;

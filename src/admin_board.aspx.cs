@@ -150,11 +150,11 @@ namespace mirenix
 		public void order_click(object sender, System.EventArgs e)
 		{
 			obj.mdbconn.Open();
-			if(ViewState["classid"].ToString()==newid.Value.ToString())
+			if(ViewState["classid"].ToString()==newid.Value)
 			{
 				//只是修改名称
-				mycommand=new System.Data.OleDb.OleDbCommand("update bbsclass set class=? where id="+int.Parse(newid.Value.ToString()),obj.mdbconn);
-				mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@class",orderclassname.Value.ToString()));
+				mycommand=new System.Data.OleDb.OleDbCommand("update bbsclass set class=? where id="+int.Parse(newid.Value),obj.mdbconn);
+				mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@class",orderclassname.Value));
 				mycommand.ExecuteNonQuery();
 				obj.mdbconn.Close();
 				pageerr.InnerHtml="<p align=center>更新成功！</p>";
@@ -163,7 +163,7 @@ namespace mirenix
 			}
 			else
 			{
-				mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsclass where id="+int.Parse(newid.Value.ToString()),obj.mdbconn);
+				mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsclass where id="+int.Parse(newid.Value),obj.mdbconn);
 				rs=mycommand.ExecuteReader();
 				if(rs.Read())
 				{
@@ -176,11 +176,11 @@ namespace mirenix
 				{
 					rs.Close();
 					//首先修改主表
-					mycommand=new System.Data.OleDb.OleDbCommand("update bbsclass set id="+int.Parse(newid.Value.ToString())+",class=? where id="+int.Parse(ViewState["classid"].ToString()),obj.mdbconn);
-					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@class",orderclassname.Value.ToString()));
+					mycommand=new System.Data.OleDb.OleDbCommand("update bbsclass set id="+int.Parse(newid.Value)+",class=? where id="+int.Parse(ViewState["classid"].ToString()),obj.mdbconn);
+					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@class",orderclassname.Value));
 					mycommand.ExecuteNonQuery();
 					//修改副表ID
-					mycommand=new System.Data.OleDb.OleDbCommand("update bbsboard set classid="+int.Parse(newid.Value.ToString())+" where classid="+int.Parse(ViewState["classid"].ToString()),obj.mdbconn);
+					mycommand=new System.Data.OleDb.OleDbCommand("update bbsboard set classid="+int.Parse(newid.Value)+" where classid="+int.Parse(ViewState["classid"].ToString()),obj.mdbconn);
 					mycommand.ExecuteNonQuery();
 					obj.mdbconn.Close();
 					pageerr.InnerHtml="<p align=center>更新成功！</p>";
@@ -273,7 +273,7 @@ namespace mirenix
 			if(Page.IsValid)
 			{
 				obj.open();
-				mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsclass where id="+int.Parse(add_calssid.Text.ToString()),obj.mdbconn);
+				mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsclass where id="+int.Parse(add_calssid.Text),obj.mdbconn);
 				rs=mycommand.ExecuteReader();
 				if(rs.Read())
 				{
@@ -285,8 +285,8 @@ namespace mirenix
 				else
 				{
 					rs.Close();
-					mycommand=new System.Data.OleDb.OleDbCommand("insert into bbsclass (id,class)values("+int.Parse(add_calssid.Text.ToString())+",?)",obj.mdbconn);
-					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@class",b_classname.Text.ToString()));
+					mycommand=new System.Data.OleDb.OleDbCommand("insert into bbsclass (id,class)values("+int.Parse(add_calssid.Text)+",?)",obj.mdbconn);
+					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@class",b_classname.Text));
 					mycommand.ExecuteNonQuery();
 					obj.mdbconn.Close();
 					pageerr.InnerHtml="<p>更新成功！<br><br>";
@@ -312,7 +312,7 @@ namespace mirenix
 					boardskin.Value=rs["boardskin"].ToString();
 					string users=rs["boarduser"].ToString();
 					if(users!= "" && users!=null)
-						vipuser.Value=users.Replace(",","\n").ToString();
+						vipuser.Value=users.Replace(",","\n");
 				}
 				rs.Close();
 			}
@@ -323,14 +323,14 @@ namespace mirenix
 			string infos="";
 			string infos1="";
 			string res="";
-			if(int.Parse(Request["boardskin"].ToString())==4 && (vipuser.Value.ToString()!="" && vipuser.Value.ToString()!=null))
+			if(int.Parse(Request["boardskin"].ToString())==4 && (vipuser.Value!="" && vipuser.Value!=null))
 			{
-				string[] strarray=vipuser.Value.ToString().Replace("\r","").Split('\n');
+				string[] strarray=vipuser.Value.Replace("\r","").Split('\n');
 				for(int i=0;i<=strarray.Length-1;i++)
 				{
-					if(strarray.GetValue(i).ToString()!="" && strarray.GetValue(i).ToString()!=null)
+					if(strarray[i]!="" && strarray[i]!=null)
 					{
-						infos1=infos+strarray.GetValue(i).ToString()+",";
+						infos1=infos+strarray[i]+",";
 						infos=infos1;
 					}
 				}
@@ -339,7 +339,7 @@ namespace mirenix
 				infos="<p>添加用户："+Server.HtmlEncode(res)+"<br><br>";
 			}
 			obj.open();
-			mycommand=new System.Data.OleDb.OleDbCommand("update bbsboard set boardskin="+int.Parse(boardskin.Value.ToString())+",boarduser=? where boardid="+int.Parse(Request["boardid"].ToString()),obj.mdbconn);
+			mycommand=new System.Data.OleDb.OleDbCommand("update bbsboard set boardskin="+int.Parse(boardskin.Value)+",boarduser=? where boardid="+int.Parse(Request["boardid"].ToString()),obj.mdbconn);
 			mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boarduser",res));
 			mycommand.ExecuteNonQuery();
 			obj.mdbconn.Close();
@@ -387,9 +387,9 @@ namespace mirenix
 				if(Request["action"].ToString()=="edit")
 				{
 					//进行判断，如果本次修改有修改到论坛ID的操作，则需要首先检查论坛ID是否唯一
-					if(ViewState["boardid"].ToString()!=newboardid.Text.ToString())
+					if(ViewState["boardid"].ToString()!=newboardid.Text)
 					{
-						mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsboard where boardid="+int.Parse(newboardid.Text.ToString()),obj.mdbconn);
+						mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsboard where boardid="+int.Parse(newboardid.Text),obj.mdbconn);
 						rs=mycommand.ExecuteReader();
 						if(rs.Read())
 						{
@@ -401,23 +401,23 @@ namespace mirenix
 						rs.Close();
 					}
 					//继续修改
-					mycommand=new System.Data.OleDb.OleDbCommand("update bbsboard set boardname=?,classid="+int.Parse(classname.SelectedItem.Value.ToString())+",boardmaster=?,content=?,lockboard="+int.Parse(lockboard.Value.ToString())+",indexIMG=?,boardid="+int.Parse(newboardid.Text.ToString())+",topictype=? where boardid="+int.Parse(ViewState["boardid"].ToString()),obj.mdbconn);
-					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardname",boardtype.Text.ToString()));
-					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardmaster",boardmaster.Text.ToString()));
-					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@content",content.Text.ToString()));
-					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@indexIMG",indexIMG.Text.ToString()));
-					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@topictype",topictype.Value.ToString()));
+					mycommand=new System.Data.OleDb.OleDbCommand("update bbsboard set boardname=?,classid="+int.Parse(classname.SelectedItem.Value)+",boardmaster=?,content=?,lockboard="+int.Parse(lockboard.Value)+",indexIMG=?,boardid="+int.Parse(newboardid.Text)+",topictype=? where boardid="+int.Parse(ViewState["boardid"].ToString()),obj.mdbconn);
+					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardname",boardtype.Text));
+					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardmaster",boardmaster.Text));
+					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@content",content.Text));
+					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@indexIMG",indexIMG.Text));
+					mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@topictype",topictype.Value));
 					mycommand.ExecuteNonQuery();
 					//如果修改到论坛ID则同时修改贴子表中的数据
-					if(ViewState["boardid"].ToString()!=newboardid.Text.ToString())
+					if(ViewState["boardid"].ToString()!=newboardid.Text)
 					{
-						mycommand=new System.Data.OleDb.OleDbCommand("update bbs set boardid="+int.Parse(newboardid.Text.ToString())+" where boardid="+int.Parse(ViewState["boardid"].ToString()),obj.mdbconn);
+						mycommand=new System.Data.OleDb.OleDbCommand("update bbs set boardid="+int.Parse(newboardid.Text)+" where boardid="+int.Parse(ViewState["boardid"].ToString()),obj.mdbconn);
 						mycommand.ExecuteNonQuery();
-						mycommand=new System.Data.OleDb.OleDbCommand("update topic set boardid="+int.Parse(newboardid.Text.ToString())+" where boardid="+int.Parse(ViewState["boardid"].ToString()),obj.mdbconn);
+						mycommand=new System.Data.OleDb.OleDbCommand("update topic set boardid="+int.Parse(newboardid.Text)+" where boardid="+int.Parse(ViewState["boardid"].ToString()),obj.mdbconn);
 						mycommand.ExecuteNonQuery();
 						upboardtopic="<br>并将所有在该论坛的帖子更新了<br>";
 					}
-					upmaster(boardmaster.Text.ToString());
+					upmaster(boardmaster.Text);
 					obj.mdbconn.Close();
 					pageerr.InnerHtml="<p>修改论坛成功！<br>"+upboardtopic;
 					main.Visible=false;
@@ -425,7 +425,7 @@ namespace mirenix
 				else//新增论坛
 				{
 					//进行检查
-					mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsboard where boardid="+int.Parse(newboardid.Text.ToString()),obj.mdbconn);
+					mycommand=new System.Data.OleDb.OleDbCommand("select * from bbsboard where boardid="+int.Parse(newboardid.Text),obj.mdbconn);
 					rs=mycommand.ExecuteReader();
 					if(rs.Read())
 					{
@@ -436,15 +436,15 @@ namespace mirenix
 					else
 					{
 						rs.Close();
-						string sql="insert into bbsboard (boardid,boardname,classid,boardmaster,content,lockboard,indexIMG,topictype)values ("+int.Parse(newboardid.Text.ToString())+",?,"+int.Parse(classname.SelectedItem.Value.ToString())+",?,?,"+int.Parse(lockboard.Value.ToString())+",?,?)";
+						string sql="insert into bbsboard (boardid,boardname,classid,boardmaster,content,lockboard,indexIMG,topictype)values ("+int.Parse(newboardid.Text)+",?,"+int.Parse(classname.SelectedItem.Value)+",?,?,"+int.Parse(lockboard.Value)+",?,?)";
 						mycommand=new System.Data.OleDb.OleDbCommand(sql,obj.mdbconn);
-						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardname",boardtype.Text.ToString()));
-						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardmaster",boardmaster.Text.ToString()));
-						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@content",content.Text.ToString()));
-						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@indexIMG",indexIMG.Text.ToString()));
-						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@topictype",topictype.Value.ToString()));
+						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardname",boardtype.Text));
+						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@boardmaster",boardmaster.Text));
+						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@content",content.Text));
+						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@indexIMG",indexIMG.Text));
+						mycommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@topictype",topictype.Value));
 						mycommand.ExecuteNonQuery();
-						upmaster(boardmaster.Text.ToString());
+						upmaster(boardmaster.Text);
 
 						obj.mdbconn.Close();
 						pageerr.InnerHtml="<p>论坛添加成功！<br>";

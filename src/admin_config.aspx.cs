@@ -131,7 +131,7 @@ namespace mirenix
 			pagecount.Text = ds.Tables[1].Rows[4][1].ToString();
 			for (int i = 0; i < mailsend.Items.Count;i++) 
 			{
-				if (mailsend.Items[i].Value.ToString() == ds.Tables[1].Rows[5][1].ToString()) 
+				if (mailsend.Items[i].Value == ds.Tables[1].Rows[5][1].ToString()) 
 				{
 					mailsend.Items[i].Selected = true;
 				}
@@ -144,7 +144,7 @@ namespace mirenix
 			mailadv.Text = ds.Tables[1].Rows[11][1].ToString();
 			for (int i = 0; i < datapath.Items.Count;i++) 
 			{
-				if (datapath.Items[i].Value.ToString() == ds.Tables[1].Rows[12][1].ToString()) 
+				if (datapath.Items[i].Value == ds.Tables[1].Rows[12][1].ToString()) 
 				{
 					datapath.Items[i].Selected = true;
 				}

@@ -84,7 +84,7 @@ private void Page_Load(System.Object sender, System.EventArgs e)
  if (Page.IsValid == true)
  {
 
-  string  PasswordMd5 = FormsAuthentication.HashPasswordForStoringInConfigFile(this.Password.Text.ToString(),"md5");
+  string  PasswordMd5 = FormsAuthentication.HashPasswordForStoringInConfigFile(this.Password.Text,"md5");
 
 
  //保存密码
@@ -127,7 +127,7 @@ private void Page_Load(System.Object sender, System.EventArgs e)
        if (rs.Read())
            {
 
-		    if (FormsAuthentication.HashPasswordForStoringInConfigFile(oldpassword.Text,"md5").ToString() == rs.GetValue(0).ToString()) 
+		    if (FormsAuthentication.HashPasswordForStoringInConfigFile(oldpassword.Text,"md5") == rs.GetValue(0).ToString()) 
 		         {
 		          args.IsValid = true;
 		          rs.Close();

@@ -79,7 +79,7 @@ namespace mirenix
 	{
 
 		obj.open();
-		outboxnr.EditItemIndex=(int)e.Item.ItemIndex;
+		outboxnr.EditItemIndex=e.Item.ItemIndex;
 		BindGrid();
 		obj.mdbconn.Close();
 	}
@@ -170,7 +170,7 @@ namespace mirenix
 	//使编辑行再下面的操作中不能显示
 	outboxnr.EditItemIndex=-1;
    	//动作完成后的一行的内容，需要再重新显示一遍
-	if((int)E.Item.ItemIndex>=0)
+	if(E.Item.ItemIndex>=0)
 	{
 	//当这个操作是在表述区域的情况下，需要重新一行的内容的显示，如果是排序，则不用执行下面的语句
 	if(E.Item.ItemType==ListItemType.EditItem) 
@@ -186,7 +186,7 @@ namespace mirenix
 	//获得原来的数据
 
 	System.Data.DataView myDataView=new System.Data.DataView(this.GetProductData().Tables["userid"]);
-	myDataView.Sort=e.SortExpression.ToString();
+	myDataView.Sort=e.SortExpression;
 	outboxnr.DataSource=myDataView;
 	outboxnr.DataBind();}
 

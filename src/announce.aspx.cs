@@ -109,7 +109,7 @@ namespace mirenix {
 				
 				if (temp == null || temp.ToString() == "") {
 					string urladdress;
-					urladdress=Request.RawUrl.ToString();
+					urladdress=Request.RawUrl;
 					HttpCookie cookie=new HttpCookie("bbslogin");
 					cookie["userid"]="";
 					cookie["userpassword"]="";
@@ -131,10 +131,10 @@ namespace mirenix {
 					founderr=true;
 					errmsg+="<li>您还尚未登陆，不能回复帖子！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
 					//记录用户的访问状态
-					obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());	
+					obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));	
 				} else {
 					//记录用户的访问状态
-					obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),intUsergrade,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());	
+					obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),intUsergrade,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));	
 				}
 				if (obj.status_bbsBoard(int.Parse(boardid),intUsergrade)!="") {
 					founderr=true;
@@ -180,26 +180,26 @@ namespace mirenix {
 					string strsubject="";
 					string strSaveContent="";
 					
-					if (subject.Value==null ||subject.Value.ToString()=="") {
+					if (subject.Value==null ||subject.Value=="") {
 						founderr=true;
 						errmsg+="<li>请输入您要发帖子的主题！</li>";
 					} else {
-						strsubject=subject.Value.ToString();
+						strsubject=subject.Value;
 						if (obj.Len(strsubject) > 50) {
 							founderr=true;
 							errmsg+="<li>主题长度不得超过 25 个汉字或50个英文字符</li>";
 						}
 					}
 					
-					if (Editor1.Text==null ||Editor1.Text.ToString()=="") {
+					if (Editor1.Text==null ||Editor1.Text=="") {
 						founderr=true;
 						errmsg+="<li>请输入您要发帖子的内容！</li>";
 					} else {
-						strSaveContent=Editor1.Text.ToString().Replace("\"","'");
+						strSaveContent=Editor1.Text.Replace("\"","'");
 					}
-					if (obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),obj.usergrade(UserID.Value.ToString()))!="") {
+					if (obj.status_bbsBoard(int.Parse(BoardID.Value),obj.usergrade(UserID.Value))!="") {
 						founderr=true;
-						errmsg+=obj.status_bbsBoard(int.Parse(BoardID.Value.ToString()),obj.usergrade(UserID.Value.ToString()));
+						errmsg+=obj.status_bbsBoard(int.Parse(BoardID.Value),obj.usergrade(UserID.Value));
 					}
 
 					if (founderr==true) {
@@ -232,11 +232,11 @@ namespace mirenix {
 					intHtml=1;
 					
 					//插入[topic]表
-					strCommand="insert into [topic] (userid,hf,title,classid,boardid,addtime,isopen) values (@userid,0,@title,"+int.Parse(ClassID.Value.ToString())+","+int.Parse(BoardID.Value.ToString())+",Now(),1)";
+					strCommand="insert into [topic] (userid,hf,title,classid,boardid,addtime,isopen) values (@userid,0,@title,"+int.Parse(ClassID.Value)+","+int.Parse(BoardID.Value)+",Now(),1)";
 					command=new OleDbCommand(strCommand,obj.mdbconn);
 					command.Parameters.Add(new OleDbParameter("@userid",OleDbType.VarWChar));
 					command.Parameters.Add(new OleDbParameter("@title",OleDbType.VarWChar));
-					command.Parameters["@userid"].Value=UserID.Value.ToString();
+					command.Parameters["@userid"].Value=UserID.Value;
 					command.Parameters["@title"].Value=obj.rebadword(subject.Value);
 					command.ExecuteNonQuery();
 					
@@ -245,8 +245,8 @@ namespace mirenix {
 					command=new OleDbCommand("select id from [topic] where userid = @userid and hf = 0 and title = @title order by id desc",obj.mdbconn);
 					command.Parameters.Add(new OleDbParameter("@userid",OleDbType.VarWChar));
 					command.Parameters.Add(new OleDbParameter("@title",OleDbType.VarWChar));
-					command.Parameters["@userid"].Value=UserID.Value.ToString();
-					command.Parameters["@title"].Value=obj.rebadword(subject.Value.ToString());
+					command.Parameters["@userid"].Value=UserID.Value;
+					command.Parameters["@title"].Value=obj.rebadword(subject.Value);
 					rs=command.ExecuteReader();
 					if (rs.Read()) {
 						rootid=int.Parse(rs.GetValue(0).ToString());
@@ -273,14 +273,14 @@ namespace mirenix {
 					command.Parameters.Add(new OleDbParameter("@ip",OleDbType.Char));
 					command.Parameters.Add(new OleDbParameter("@remail",OleDbType.Integer));
 					command.Parameters.Add(new OleDbParameter("@mark",OleDbType.Integer));
-					command.Parameters["@userid"].Value=UserID.Value.ToString();
+					command.Parameters["@userid"].Value=UserID.Value;
 					command.Parameters["@pic"].Value=Request.Form["Expression"].ToString();
 					command.Parameters["@title"].Value=obj.rebadword(subject.Value);
 					command.Parameters["@content"].Value=(Server.HtmlDecode(obj.rebadword(strSaveContent)));
 					command.Parameters["@ishtml"].Value=intHtml;
 					command.Parameters["@isubb"].Value=intUBB;
-					command.Parameters["@classid"].Value=int.Parse(ClassID.Value.ToString());
-					command.Parameters["@boardid"].Value=int.Parse(BoardID.Value.ToString());
+					command.Parameters["@classid"].Value=int.Parse(ClassID.Value);
+					command.Parameters["@boardid"].Value=int.Parse(BoardID.Value);
 					command.Parameters["@rootid"].Value=rootid;
 					command.Parameters["@addtime"].Value=DateTime.Now;
 					command.Parameters["@changetime"].Value=DateTime.Now;
@@ -293,12 +293,12 @@ namespace mirenix {
 					
 
 					//更新论坛主题表
-					strCommand="update [bbsboard] set todaynum = todaynum + 1, topicnum = topicnum + 1, totalnum = totalnum + 1, articleid = "+rootid+", title = @title, adduser = @adduser, addtime = now() where boardid = "+int.Parse(BoardID.Value.ToString())+"";
+					strCommand="update [bbsboard] set todaynum = todaynum + 1, topicnum = topicnum + 1, totalnum = totalnum + 1, articleid = "+rootid+", title = @title, adduser = @adduser, addtime = now() where boardid = "+int.Parse(BoardID.Value)+"";
 					command=new OleDbCommand(strCommand,obj.mdbconn);
 					command.Parameters.Add(new OleDbParameter("@title",OleDbType.VarWChar));
 					command.Parameters.Add(new OleDbParameter("@adduser",OleDbType.VarWChar));
 					command.Parameters["@title"].Value=obj.rebadword(subject.Value);
-					command.Parameters["@adduser"].Value=UserID.Value.ToString();
+					command.Parameters["@adduser"].Value=UserID.Value;
 					command.ExecuteNonQuery();
 
 					//更新论坛系统配置信息表
@@ -310,7 +310,7 @@ namespace mirenix {
 					strCommand="update [user] set articles = articles + 1, cyf = cyf + 2 where userid = @userid";
 					command=new OleDbCommand(strCommand,obj.mdbconn);
 					command.Parameters.Add(new OleDbParameter("@userid",OleDbType.VarWChar));
-					command.Parameters["@userid"].Value=UserID.Value.ToString();
+					command.Parameters["@userid"].Value=UserID.Value;
 					command.ExecuteNonQuery();
 
 					justurl=Request.Form["comeurl"].ToString();
@@ -318,7 +318,7 @@ namespace mirenix {
 					pageinfo.Visible=false;
 					main.Visible=false;
 					success.Visible=true;
-					Label3.Text=obj.finsishetr("发表帖子成功！","dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid,"<li><a href=list.aspx?classid="+ClassID.Value+"&boardid="+BoardID.Value+">『"+obj.getname(int.Parse(BoardID.Value.ToString()),2)+"』</a></li><li><a href=dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid+">您所发表的帖子</a></li>");
+					Label3.Text=obj.finsishetr("发表帖子成功！","dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid,"<li><a href=list.aspx?classid="+ClassID.Value+"&boardid="+BoardID.Value+">『"+obj.getname(int.Parse(BoardID.Value),2)+"』</a></li><li><a href=dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid+">您所发表的帖子</a></li>");
 				} else {
 					rs.Close();
 					founderr=true;

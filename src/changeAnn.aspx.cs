@@ -118,7 +118,7 @@ namespace mirenix
 					//判断是否获得了cookies,如果没有则清除登录信息并刷新本页
 					if (userCookie == null || userCookie.ToString()=="")
 					{
-						string selfurl=Request.RawUrl.ToString();
+						string selfurl=Request.RawUrl;
 						HttpCookie delbbslogin;
 						delbbslogin = new HttpCookie("bbslogin");
 						delbbslogin["userid"] = "";
@@ -141,11 +141,11 @@ namespace mirenix
 					{
 						founderr = true;
 						errmsg+="<li>您还尚未登陆，不能修改帖子！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
-						obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+						obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
 					}
 					else
 					{
-						obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),intgrade,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+						obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),intgrade,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
 					}
 			
 					if(founderr)
@@ -172,7 +172,7 @@ namespace mirenix
 								main.Visible = true;
 								_BoardID.Value = rs["boardid"].ToString();
 								_ClassID.Value = rs["classid"].ToString();
-								_changeID.Value = changeid.ToString();
+								_changeID.Value = changeid;
 								RootID.Value = rs["rootid"].ToString();
 								Type.Value = rs["type"].ToString();
 								subject.Value = rs["title"].ToString();
@@ -234,7 +234,7 @@ namespace mirenix
                     rs.Close();
 
                     command = new OleDbCommand("select userid, rootid, type from [bbs] where id = @id", obj.mdbconn);
-                    command.Parameters.Add(new OleDbParameter("@id", OleDbType.Integer)).Value = int.Parse(_changeID.Value.ToString());
+                    command.Parameters.Add(new OleDbParameter("@id", OleDbType.Integer)).Value = int.Parse(_changeID.Value);
                     rs = command.ExecuteReader();
                     if (rs.Read() && rs["userid"].ToString() == _UserID.Value)
                     {
@@ -250,9 +250,9 @@ namespace mirenix
 
                     string strBody = "";
 
-                    if (Type.Value.ToString() == "0")
+                    if (Type.Value == "0")
                     {
-                        if (subject.Value == null || subject.Value.ToString() == "")
+                        if (subject.Value == null || subject.Value == "")
                         {
                             founderr = true;
                             errmsg += "<li>请输入主题内容！</li>";
@@ -264,14 +264,14 @@ namespace mirenix
                         founderr = true;
                         errmsg += "<li>主题长度不得超过 25 个汉字或50个英文字符</li>";
                     }
-                    if (Editor1.Text == null || Editor1.Text.ToString() == "")
+                    if (Editor1.Text == null || Editor1.Text == "")
                     {
                         founderr = true;
                         errmsg += "<li>请输入您要修改的帖子的内容！</li>";
                     }
                     else
                     {
-                        strBody = Editor1.Text.ToString();
+                        strBody = Editor1.Text;
                     }
                     if (founderr)
                     {
@@ -291,7 +291,7 @@ namespace mirenix
 
                         command = new OleDbCommand("update [bbs] set pic = @pic, title = @title, content = @content, ishtml = @ishtml, isubb = @isubb, changetime = @changetime, ip = @ip, remail = @remail, mark = @mark where id = @id", obj.mdbconn);
                         command.Parameters.Add(new OleDbParameter("@pic", OleDbType.Char)).Value = Request.Form["Expression"].ToString();
-                        command.Parameters.Add(new OleDbParameter("@title", OleDbType.Char)).Value = obj.rebadword(subject.Value.ToString());
+                        command.Parameters.Add(new OleDbParameter("@title", OleDbType.Char)).Value = obj.rebadword(subject.Value);
                         command.Parameters.Add(new OleDbParameter("@content", OleDbType.VarChar)).Value = Server.HtmlDecode(obj.rebadword(strBody));
                         command.Parameters.Add(new OleDbParameter("@ishtml", OleDbType.Integer)).Value = htmlstr;
                         command.Parameters.Add(new OleDbParameter("@isubb", OleDbType.Integer)).Value = isubb;
@@ -299,15 +299,15 @@ namespace mirenix
                         command.Parameters.Add(new OleDbParameter("@ip", OleDbType.Char)).Value = Request.ServerVariables["REMOTE_ADDR"].ToString();
                         command.Parameters.Add(new OleDbParameter("@remail", OleDbType.Integer)).Value = email0;
                         command.Parameters.Add(new OleDbParameter("@mark", OleDbType.Integer)).Value = sign0;
-                        command.Parameters.Add(new OleDbParameter("@id", OleDbType.Integer)).Value = int.Parse(_changeID.Value.ToString());
+                        command.Parameters.Add(new OleDbParameter("@id", OleDbType.Integer)).Value = int.Parse(_changeID.Value);
                         command.ExecuteNonQuery();
 
-                        if (Type.Value.ToString() == "0")
+                        if (Type.Value == "0")
                         {
                             sql = "update [topic] set title = @title where id = @id";
                             command = new OleDbCommand(sql, obj.mdbconn);
                             command.Parameters.Add(new OleDbParameter("@title", OleDbType.VarChar)).Value = subject.Value;
-                            command.Parameters.Add(new OleDbParameter("@id", OleDbType.Integer)).Value = int.Parse(RootID.Value.ToString());
+                            command.Parameters.Add(new OleDbParameter("@id", OleDbType.Integer)).Value = int.Parse(RootID.Value);
                             command.ExecuteNonQuery();
 
                             sql = "update [bbsboard] set"
@@ -316,11 +316,11 @@ namespace mirenix
                                 + ", adduser = @adduser"
                                 + " where boardid = @boardid and articleid = @articleid";
                             command = new OleDbCommand(sql, obj.mdbconn);
-                            command.Parameters.Add(new OleDbParameter("@articleid", OleDbType.Integer)).Value = int.Parse(RootID.Value.ToString());
+                            command.Parameters.Add(new OleDbParameter("@articleid", OleDbType.Integer)).Value = int.Parse(RootID.Value);
                             command.Parameters.Add(new OleDbParameter("@title", OleDbType.VarChar)).Value = subject.Value;
                             command.Parameters.Add(new OleDbParameter("@adduser", OleDbType.VarChar)).Value = _UserID.Value;
                             command.Parameters.Add(new OleDbParameter("@boardid", OleDbType.Integer)).Value = int.Parse(boardid);
-                            command.Parameters.Add(new OleDbParameter("@articleid", OleDbType.Integer)).Value = int.Parse(RootID.Value.ToString());
+                            command.Parameters.Add(new OleDbParameter("@articleid", OleDbType.Integer)).Value = int.Parse(RootID.Value);
                             command.ExecuteNonQuery();
                         }
 
@@ -331,7 +331,7 @@ namespace mirenix
                         main.Visible = false;
                         success.Visible = true;
                         string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
-                        Label3.Text = obj.finsishetr("帖子修改成功！", encodedurl, "<li><a href=list.aspx?classid=" + _ClassID.Value + "&boardid=" + _BoardID.Value + ">『" + obj.getname(int.Parse(_BoardID.Value.ToString()), 2) + "』</a></li><li><a href=\"" + encodedurl + "\">您所修改的帖子</a></li>");
+                        Label3.Text = obj.finsishetr("帖子修改成功！", encodedurl, "<li><a href=list.aspx?classid=" + _ClassID.Value + "&boardid=" + _BoardID.Value + ">『" + obj.getname(int.Parse(_BoardID.Value), 2) + "』</a></li><li><a href=\"" + encodedurl + "\">您所修改的帖子</a></li>");
                     }
                 }
                 else

@@ -44,7 +44,7 @@ public class login : System.Web.UI.Page
             }
         if (Request.Cookies["bbslogin"] == null || Request.Cookies["bbslogin"].ToString() == "")
         {
-            string temp = Request.RawUrl.ToString();
+            string temp = Request.RawUrl;
             HttpCookie cookiebbslogin = new HttpCookie("bbslogin");
             cookiebbslogin["userid"] = "";
             cookiebbslogin["userpassword"] = "";
@@ -141,21 +141,21 @@ public class login : System.Web.UI.Page
                     Response.Cookies.Add(cookiebbslogin);
                     Response.Cookies["bbshidden"].Value = "" + Request.Form["hidden"] + "";
                     command = new OleDbCommand("select id from [online] where id = ? ", obj.mdbconn);
-                    command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+                    command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
                     rs = command.ExecuteReader();
                     if (rs.Read())
                     {
                         rs.Close();
                         command = new OleDbCommand("update [online] set userid = ?, startime = now() where id = ? ", obj.mdbconn);
                         command.Parameters.AddWithValue("?", userid);
-                        command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+                        command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
                         command.ExecuteNonQuery();
                     }
                     else
                     {
                         rs.Close();
                         command = new OleDbCommand("insert into [online] (id,userid,userclass,ip,stats,startime,lastime) values (?, ?, ?, ?, ?, now(), now())", obj.mdbconn);
-                        command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+                        command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
                         command.Parameters.AddWithValue("?", userid);
                         command.Parameters.AddWithValue("?", obj.grade(intusergrade,1));
                         command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"]);
@@ -263,21 +263,21 @@ public class login : System.Web.UI.Page
             }
 
             command = new OleDbCommand("select id from [online] where id = ? ", obj.mdbconn);
-            command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+            command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
             rs = command.ExecuteReader();
             if (rs.Read())
             {
                 rs.Close();
                 command = new OleDbCommand("update [online] set userid=?,startime = now() where id = ? ", obj.mdbconn);
                 command.Parameters.AddWithValue("?", userid);
-                command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+                command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
                 command.ExecuteNonQuery();
             }
             else
             {
                 rs.Close();
                 command = new OleDbCommand("insert into [online] (id,userid,userclass,ip,stats,startime,lastime) values (?, ?, ?, ?, ?, now(), now())", obj.mdbconn);
-                command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+                command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
                 command.Parameters.AddWithValue("?", userid);
                 command.Parameters.AddWithValue("?", obj.grade(intusergrade,1));
                 command.Parameters.AddWithValue("?", Request.ServerVariables["REMOTE_ADDR"]);

@@ -103,7 +103,7 @@ namespace mirenix
 				bbscookie = Request.Cookies["bbslogin"]; // 注意修改cookies的值，名称必须和要读取的一致
 				if(bbscookie == null || bbscookie.ToString() == "")
 				{
-					myjumpurl = Request.RawUrl.ToString();
+					myjumpurl = Request.RawUrl;
 
 					mycookie = new HttpCookie("bbslogin");
 					mycookie["userid"] = "";
@@ -125,11 +125,11 @@ namespace mirenix
 					{
 						founderr = true;
 						errmsg+= "<li>您还尚未登陆，不能回复帖子！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
-						obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+						obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
 					}
 					else
 					{
-						obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),usergroup,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+						obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),usergroup,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
 					}
 					if(obj.status_bbsBoard(int.Parse(boardid),usergroup) == "")
 					{
@@ -339,14 +339,14 @@ namespace mirenix
 						founderr = true;
 						errmsg += "<li>主题长度不得超过 25 个汉字或50个英文字符</li>";
 					}
-					if(Editor1.Text == null || Editor1.Text.ToString() == "")
+					if(Editor1.Text == null || Editor1.Text == "")
 					{
 						founderr = true;
 						errmsg += "<li>请输入您要回复的帖子的内容！</li>";
 					}
 					else
 					{
-						content = Editor1.Text.ToString();
+						content = Editor1.Text;
 					}
 
 					if(founderr == true)
@@ -357,42 +357,42 @@ namespace mirenix
 					}
 					int rm_email = 0;
 					int rm_sign = 0;
-					if(email.Value == null || email.Value.ToString() == "")
+					if(email.Value == null || email.Value == "")
 					{
 						rm_email = 0;
 					}
-					else if(email.Value.ToString() == "yes")
+					else if(email.Value == "yes")
 					{
 						rm_email = 1;
 					}
 
-					if(sign.Value == null || sign.Value.ToString() == "")
+					if(sign.Value == null || sign.Value == "")
 					{
 						rm_sign = 0;
 					}
-					else if(sign.Value.ToString() == "yes")
+					else if(sign.Value == "yes")
 					{
 						rm_sign = 1;
 					}
 					int ubb = 1;
 					int html = 1;
 
-					strselectsql = "insert into [bbs] (userid,pic,title,content,ishtml,isubb,classid,boardid,rootid,addtime,changetime,type,ip,remail,mark) values (@userid,@pic,@title,@content,"+ubb + "," +html + "," + int.Parse(ClassID.Value.ToString()) + "," +int.Parse(BoardID.Value.ToString()) + "," + int.Parse(RootID.Value.ToString()) + ",Now(),Now(),1,@ip,"+rm_email+","+rm_sign+")";
+					strselectsql = "insert into [bbs] (userid,pic,title,content,ishtml,isubb,classid,boardid,rootid,addtime,changetime,type,ip,remail,mark) values (@userid,@pic,@title,@content,"+ubb + "," +html + "," + int.Parse(ClassID.Value) + "," +int.Parse(BoardID.Value) + "," + int.Parse(RootID.Value) + ",Now(),Now(),1,@ip,"+rm_email+","+rm_sign+")";
 					command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
-					command.Parameters.Add(new OleDbParameter("@userid",UserID.Value.ToString()));
+					command.Parameters.Add(new OleDbParameter("@userid",UserID.Value));
 					command.Parameters.Add(new OleDbParameter("@pic",Request.Form["Expression"].ToString()));
 					command.Parameters.Add(new OleDbParameter("@title",obj.rebadword(subject.Value)));
 					command.Parameters.Add(new OleDbParameter("@content",OleDbType.VarChar));
 					command.Parameters["@content"].Value = Server.HtmlDecode(obj.rebadword(content));
 					command.Parameters.Add(new OleDbParameter("@ip",Request.ServerVariables["REMOTE_ADDR"].ToString()));
 					command.ExecuteNonQuery();
-					strselectsql = "update [bbs] set hf = hf + 1 where rootid = "+int.Parse(RootID.Value.ToString())+" and type = 0";
+					strselectsql = "update [bbs] set hf = hf + 1 where rootid = "+int.Parse(RootID.Value)+" and type = 0";
 					command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
 					command.ExecuteNonQuery();
 					if(content.Length > 20)content = content.Substring(0,20) + "...";
-					strselectsql = "update [topic] set hf = hf + 1, lastuserid = @lastuserid, lastcontent = @lastcontent, lastime = Now() where id = "+int.Parse(RootID.Value.ToString());
+					strselectsql = "update [topic] set hf = hf + 1, lastuserid = @lastuserid, lastcontent = @lastcontent, lastime = Now() where id = "+int.Parse(RootID.Value);
 					command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
-					command.Parameters.Add(new OleDbParameter("@lastuserid",UserID.Value.ToString()));
+					command.Parameters.Add(new OleDbParameter("@lastuserid",UserID.Value));
 					command.Parameters.Add(new OleDbParameter("@lastcontent",content));
 					command.ExecuteNonQuery();
 					strselectsql = "update [bbs_sysconfig] set todaynum = todaynum + 1, bbsnum = bbsnum + 1";
@@ -417,7 +417,7 @@ namespace mirenix
 						else rs.Close();
 					}
 					else rs.Close();
-					strselectsql = "update [bbsboard] set articleid = "+int.Parse(rootid)+", title = @title, adduser = @adduser, addtime = @addtime, todaynum = todaynum + 1, totalnum = totalnum + 1 where boardid = " + int.Parse(BoardID.Value.ToString());
+					strselectsql = "update [bbsboard] set articleid = "+int.Parse(rootid)+", title = @title, adduser = @adduser, addtime = @addtime, todaynum = todaynum + 1, totalnum = totalnum + 1 where boardid = " + int.Parse(BoardID.Value);
 					command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
 					command.Parameters.Add(new OleDbParameter("@title",title2));
 					command.Parameters.Add(new OleDbParameter("@adduser",adduser));
@@ -432,7 +432,7 @@ namespace mirenix
 					main.Visible = false;
 					success.Visible = true;
 					string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
-					Label3.Text = obj.finsishetr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(ClassID.Value.ToString())+"&boardid="+int.Parse(BoardID.Value.ToString())+">『"+obj.getname(int.Parse(BoardID.Value.ToString()),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
+					Label3.Text = obj.finsishetr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(ClassID.Value)+"&boardid="+int.Parse(BoardID.Value)+">『"+obj.getname(int.Parse(BoardID.Value),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
 				}
 				else
 				{

@@ -51,7 +51,7 @@ namespace mirenix
 			HttpCookie aCookie=Request.Cookies["bbslogin"];
 			if (aCookie == null || aCookie.ToString()=="")
 			{
-				string gotoURL = Request.RawUrl.ToString();
+				string gotoURL = Request.RawUrl;
 				HttpCookie Cookie = new HttpCookie("bbslogin");
 				Cookie["userid"]="";
 				Cookie["userpassword"]="";
@@ -144,11 +144,11 @@ namespace mirenix
 				{
 					founderr=true;
 					errmsg=errmsg+"<li>您还没有登陆，不能执行此操作！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
-					obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());			
+					obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));			
 				}
 				else
 				{
-					obj.userlogin(username,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),grade,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+					obj.userlogin(username,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),grade,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
 				}
 				if (founderr==true)
 				{
@@ -239,11 +239,11 @@ namespace mirenix
 							}
 						}
 						if (intTotalPage > 5) 
-							strPages.AppendFormat(" ... <a href=\"{0}&page={1}\">[{1}]</a>", strLink.ToString(), intTotalPage);
+							strPages.AppendFormat(" ... <a href=\"{0}&page={1}\">[{1}]</a>", strLink, intTotalPage);
 					}
 					else if (intCurrentPage <= intTotalPage - 3)
 					{
-						strPages.AppendFormat(" <a href=\"{0}&page=1\">[1]</a> ...", strLink.ToString());
+						strPages.AppendFormat(" <a href=\"{0}&page=1\">[1]</a> ...", strLink);
 						for (int pageindex = intCurrentPage - 2; pageindex <= intCurrentPage + 2; pageindex++)//循环记数
 						{
 							if (pageindex < intTotalPage)  //如果记数小于或等于页总数
@@ -258,11 +258,11 @@ namespace mirenix
 								break;
 							}
 						}
-						strPages.AppendFormat(" ... <a href=\"{0}&page={1}\">[{1}]</a>", strLink.ToString(), intTotalPage);
+						strPages.AppendFormat(" ... <a href=\"{0}&page={1}\">[{1}]</a>", strLink, intTotalPage);
 					}
 					else
 					{
-						strPages.AppendFormat(" <a href=\"{0}&page=1\">[1]</a> ...", strLink.ToString());
+						strPages.AppendFormat(" <a href=\"{0}&page=1\">[1]</a> ...", strLink);
 						for (int pageindex = intTotalPage - 2 ; pageindex <= intTotalPage; pageindex++)
 						{
 							StringBuilder strtmp = new StringBuilder(" <a href=\""+  strLink + "&page={0}\">[{0}]</a>");

@@ -49,7 +49,7 @@ namespace mirenix
 			HttpCookie aCookie=Request.Cookies["bbslogin"];
 			if (aCookie == null || aCookie.ToString()=="")
 			{
-				string gotoURL = Request.RawUrl.ToString();
+				string gotoURL = Request.RawUrl;
 				HttpCookie Cookie = new HttpCookie("bbslogin");
 				Cookie["userid"]="";
 				Cookie["userpassword"]="";
@@ -73,11 +73,11 @@ namespace mirenix
 				{
 					founderr=true;
 					errmsg=errmsg+"<li>您还没有登陆，不能执行此操作！<li>如果您已经是会员，请从这里 <a href=login.aspx>登陆</a>。<li>如果您不是会员，请从这里 <a href=register.aspx>注册</a>。</li>";
-					obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());			
+					obj.userlogin("客人",pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),0,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));			
 				}
 				else
 				{
-					obj.userlogin(username,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),grade,Request.ServerVariables["REMOTE_ADDR"].Replace(".","").ToString());
+					obj.userlogin(username,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),grade,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
 				}
 				
 				if(Request.QueryString["u"]==null || Request.QueryString["u"]=="")
@@ -110,7 +110,7 @@ namespace mirenix
 						strFace=(rs["myface"].ToString()=="")?"无头像":"<img src='"+Server.HtmlEncode(rs["myface"].ToString())+"' border=0 width=64 hspace=2 align=absmiddle>";
 						strSex=Server.HtmlEncode(rs["sex"].ToString());
 						strBirth=Server.HtmlEncode(rs["birthday"].ToString());						
-						strEmail=(rs["email"].ToString()!="")?"<a href=\"mailto:"+Server.HtmlEncode(rs["email"].ToString())+"\">"+Server.HtmlEncode(rs["email"].ToString())+"</a>":strEmail;;
+						strEmail=(rs["email"].ToString()!="")?"<a href=\"mailto:"+Server.HtmlEncode(rs["email"].ToString())+"\">"+Server.HtmlEncode(rs["email"].ToString())+"</a>":strEmail;
 						strQQ=(rs["oicq"].ToString()!="")?Server.HtmlEncode(rs["oicq"].ToString()):strQQ;
 						strICQ=(rs["icq"].ToString()!="")?Server.HtmlEncode(rs["icq"].ToString()):strICQ;
 						strMSN=(rs["msn"].ToString()!="")?Server.HtmlEncode(rs["msn"].ToString()):strMSN;
