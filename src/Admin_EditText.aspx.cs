@@ -68,8 +68,7 @@ namespace mirenix
 				PartsName=Request.QueryString["PartsName"];					
 				ServerPath=FdDirectory+PartsName;									
 
-				string Http="";
-				Http	=	Request.Url.GetLeftPart(System.UriPartial.Path);	
+				string Http	=	Request.Url.GetLeftPart(System.UriPartial.Path);	
 
 				string[]	words	=	Http.Split('/');
 				int Fileleng	=	words[words.Length-1].Length;
@@ -137,12 +136,7 @@ namespace mirenix
 		{
 			fileExtension	=	fileExtension.ToLower();				
 			string fileType	=System.Configuration.ConfigurationSettings.AppSettings["FtpEditFileType"];
-			bool	xdb;
-			if	(fileType.IndexOf(fileExtension)	==	-1)
-				xdb	=false;
-			else 
-				xdb	=true;
-			return xdb;
+			return	fileType.IndexOf(fileExtension)	!=	-1;
 		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)

@@ -132,9 +132,7 @@ using System.Data.OleDb;
   protected void  bbslink_del(Object sender, DataGridCommandEventArgs E)
     {
     obj.open();
-	String checkquery="";
-
-	checkquery=((TextBox)E.Item.Cells[0].Controls[0]).Text ;
+	String checkquery=((TextBox)E.Item.Cells[0].Controls[0]).Text ;
 
     mycommand = new OleDbCommand ("delete from [bbslink] where id=?",obj.mdbconn);
     mycommand.Parameters.Add(new OleDbParameter("@id",OleDbType.SmallInt)).Value=checkquery;

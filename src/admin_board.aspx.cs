@@ -321,7 +321,6 @@ namespace mirenix
 		public void setmode_click(object sender, System.EventArgs e)
 		{
 			string infos="";
-			string infos1="";
 			string res="";
 			if(int.Parse(Request["boardskin"].ToString())==4 && (vipuser.Value!="" && vipuser.Value!=null))
 			{
@@ -330,12 +329,10 @@ namespace mirenix
 				{
 					if(strarray[i]!="" && strarray[i]!=null)
 					{
-						infos1=infos+strarray[i]+",";
-						infos=infos1;
+						infos=infos+strarray[i]+",";
 					}
 				}
-				int num=infos.Length;
-				res=infos.Substring(0,num-1);
+				res=infos.Substring(0,infos.Length-1);
 				infos="<p>添加用户："+Server.HtmlEncode(res)+"<br><br>";
 			}
 			obj.open();
@@ -494,7 +491,6 @@ namespace mirenix
 
 		public void upmaster(string name)
 		{
-			int Founder=19;
 			string[] all=name.Split(',');
 			for(int i=0;i<=all.Length-1;i++)
 			{

@@ -75,14 +75,10 @@ namespace mirenix
 			
 
 				//验证是什么操作
-				int index_Select = -1;
-				int index_Update = -1;
-				int index_Insert = -1;
-				int index_Delete = -1;
-				index_Select = strSql.IndexOf("select",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
-				index_Update = strSql.IndexOf("update",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
-				index_Insert = strSql.IndexOf("insert",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
-				index_Delete = strSql.IndexOf("delete",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				int index_Select = strSql.IndexOf("select",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				int index_Update = strSql.IndexOf("update",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				int index_Insert = strSql.IndexOf("insert",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				int index_Delete = strSql.IndexOf("delete",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
 				if (index_Select == 0) 
 				{
 					doSelect(strSql);

@@ -226,10 +226,8 @@ namespace mirenix {
 						}
 					}					
 					
-					int intHtml=0;
+					int intHtml=1;
 					int intUBB=0;
-					
-					intHtml=1;
 					
 					//插入[topic]表
 					strCommand="insert into [topic] (userid,hf,title,classid,boardid,addtime,isopen) values (@userid,0,@title,"+int.Parse(ClassID.Value)+","+int.Parse(BoardID.Value)+",Now(),1)";

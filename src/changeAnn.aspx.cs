@@ -204,8 +204,7 @@ namespace mirenix
 				obj.mdbconn.Close();
 				obj.mdbconn.Dispose();
 
-				TimeSpan intSpan = DateTime.Now - obj.dtStartTime;
-				intRunTime = (int)intSpan.TotalMilliseconds;
+				intRunTime = (int)(DateTime.Now - obj.dtStartTime).TotalMilliseconds;
 			}
 		}
         protected void dochangeAnn()
