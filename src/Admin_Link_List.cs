@@ -67,7 +67,7 @@ using System.Data.OleDb;
 			}
       }
  }
-   private DataSet GetProductData()
+   private DataSet GetLinkData()
    {
       myDataAdapter=new OleDbDataAdapter("select * from [bbslink] order by id desc",obj.mdbconn);
       myDataAdapter.Fill(ds,"name");
@@ -77,7 +77,7 @@ using System.Data.OleDb;
 
    protected  void BindGrid()
    {
-      bbslink.DataSource = GetProductData().Tables["name"].DefaultView;
+      bbslink.DataSource = GetLinkData().Tables["name"].DefaultView;
       bbslink.DataBind();
    }
 
@@ -132,10 +132,10 @@ using System.Data.OleDb;
   protected void  bbslink_del(Object sender, DataGridCommandEventArgs E)
     {
     obj.open();
-	String checkquery=((TextBox)E.Item.Cells[0].Controls[0]).Text ;
+	String strid=((TextBox)E.Item.Cells[0].Controls[0]).Text ;
 
     mycommand = new OleDbCommand ("delete from [bbslink] where id=?",obj.mdbconn);
-    mycommand.Parameters.Add(new OleDbParameter("@id",OleDbType.SmallInt)).Value=checkquery;
+    mycommand.Parameters.Add(new OleDbParameter("@id",OleDbType.SmallInt)).Value=strid;
     mycommand.ExecuteNonQuery();
 
       bbslink.EditItemIndex = -1;
@@ -146,7 +146,7 @@ using System.Data.OleDb;
 
      protected void Sort_Grid(System.Object Sender, DataGridSortCommandEventArgs e)
      {
-   			DataView dv = new DataView(GetProductData().Tables["name"]);
+   			DataView dv = new DataView(GetLinkData().Tables["name"]);
 			dv.Sort = e.SortExpression;
 			bbslink.DataSource = dv;
 			bbslink.DataBind();

@@ -210,8 +210,8 @@ if (this.Page.IsPostBack)
 	   		int needUpdateNum=0;
 	   		int bNum=0;
 	   		string retu="";
-	   		string conn="select todaynum from [bbsboard] where boardskin > 0";
-		   	command=new OleDbCommand (conn,obj.mdbconn);
+	   		string sql="select todaynum from [bbsboard] where boardskin > 0";
+		   	command=new OleDbCommand (sql,obj.mdbconn);
 	   		rs=command.ExecuteReader();
 	   		if (rs.Read())
 	     
@@ -229,16 +229,16 @@ if (this.Page.IsPostBack)
 	   		retu=retu+"论坛本次统计：<br><blockquote style='line-height:180%;'>"+"共对 "+bNum+" 个版面进行了统计。"+"<br>今日最新帖共计 — <font color=red>"+needUpdateNum+"</font><blockquote>";
 	
 
-	   conn="update [bbsboard] set todaynum = 0";
-	   command=new OleDbCommand (conn,obj.mdbconn);
+	   sql="update [bbsboard] set todaynum = 0";
+	   command=new OleDbCommand (sql,obj.mdbconn);
 	   command.ExecuteNonQuery();
 
 	   int todaynum=0;
 	   int yestodaynum=0;
 	   int highnum=0;
 
-	   conn="select todaynum,yestodaynum,highnum from [bbs_sysconfig]";
-	   command=new OleDbCommand (conn,obj.mdbconn);
+	   sql="select todaynum,yestodaynum,highnum from [bbs_sysconfig]";
+	   command=new OleDbCommand (sql,obj.mdbconn);
 	   rs=command.ExecuteReader();
 	   
 	   if (rs.Read())
@@ -259,8 +259,8 @@ if (this.Page.IsPostBack)
 	   	todaynum=0;
 
 	   	retu=retu+"<br><br>执行统计后： 论坛今日共发帖 — <font color=red>"+todaynum+"</font>， 昨日共发帖 — <font color=blue>"+yestodaynum+"</font>， 最高日发帖量 — <font color=blue>"+highnum+"</font>";
-	   	conn="update [bbs_sysconfig] set todaynum = "+todaynum+",yestodaynum = "+yestodaynum+",highnum = "+highnum+"";
-	   	command=new OleDbCommand (conn,obj.mdbconn);
+	   	sql="update [bbs_sysconfig] set todaynum = "+todaynum+",yestodaynum = "+yestodaynum+",highnum = "+highnum+"";
+	   	command=new OleDbCommand (sql,obj.mdbconn);
 	   	command.ExecuteNonQuery();
 	 
 

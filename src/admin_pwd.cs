@@ -120,8 +120,8 @@ private void Page_Load(System.Object sender, System.EventArgs e)
  public void validationAdminPa(Object source, ServerValidateEventArgs args)
 {
 	  	obj.open();
-	  	string conn="select adminpwd from [admin] where adminid = ?";
-	  	command=new OleDbCommand (conn,obj.mdbconn);
+	  	string sql="select adminpwd from [admin] where adminid = ?";
+	  	command=new OleDbCommand (sql,obj.mdbconn);
 	  	command.Parameters.Add (new OleDbParameter("@adminid",OleDbType.VarWChar)).Value = Convert.ToString(Session["adminid"]);
 	  	rs=command.ExecuteReader();
        if (rs.Read())

@@ -51,7 +51,7 @@ namespace mirenix
 
 
 
-		private System.Data.DataSet GetProductData()
+		private System.Data.DataSet GetUserData()
 		{ 
 
 			myDataAdapter =new System.Data.OleDb.OleDbDataAdapter("select * from [user] order by id desc",obj.mdbconn);
@@ -62,7 +62,7 @@ namespace mirenix
 
 		protected void BindGrid()
 	{  
-	outboxnr.DataSource=this.GetProductData().Tables["userid"].DefaultView;
+	outboxnr.DataSource=this.GetUserData().Tables["userid"].DefaultView;
 	outboxnr.DataBind();
 	}
 
@@ -185,7 +185,7 @@ namespace mirenix
 	{
 	//获得原来的数据
 
-	System.Data.DataView myDataView=new System.Data.DataView(this.GetProductData().Tables["userid"]);
+	System.Data.DataView myDataView=new System.Data.DataView(this.GetUserData().Tables["userid"]);
 	myDataView.Sort=e.SortExpression;
 	outboxnr.DataSource=myDataView;
 	outboxnr.DataBind();}

@@ -104,10 +104,10 @@ namespace mirenix {
 
 				classname.Text=" → <a href=index.aspx?classid="+classid+">"+obj.getname(int.Parse(classid),1)+"</a> → <a href=list.aspx?classid="+classid+"&boardid="+boardid+">『 "+obj.getname(int.Parse(boardid),2)+" 』</a>";				
 
-				HttpCookie temp;
-				temp=Request.Cookies["bbslogin"];
+				HttpCookie bbscookie;
+				bbscookie=Request.Cookies["bbslogin"];
 				
-				if (temp == null || temp.ToString() == "") {
+				if (bbscookie == null || bbscookie.ToString() == "") {
 					string urladdress;
 					urladdress=Request.RawUrl;
 					HttpCookie cookie=new HttpCookie("bbslogin");
@@ -122,8 +122,8 @@ namespace mirenix {
 					return;
 				}
 
-				userid=temp["userid"].ToString();
-				userpassword=temp["userpassword"].ToString();
+				userid=bbscookie["userid"].ToString();
+				userpassword=bbscookie["userpassword"].ToString();
 				UserID.Value=userid;
 				int intUsergrade;
 				intUsergrade=obj.usergrade(userid);
@@ -316,7 +316,7 @@ namespace mirenix {
 					pageinfo.Visible=false;
 					main.Visible=false;
 					success.Visible=true;
-					Label3.Text=obj.finsishetr("发表帖子成功！","dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid,"<li><a href=list.aspx?classid="+ClassID.Value+"&boardid="+BoardID.Value+">『"+obj.getname(int.Parse(BoardID.Value),2)+"』</a></li><li><a href=dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid+">您所发表的帖子</a></li>");
+					Label3.Text=obj.finishstr("发表帖子成功！","dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid,"<li><a href=list.aspx?classid="+ClassID.Value+"&boardid="+BoardID.Value+">『"+obj.getname(int.Parse(BoardID.Value),2)+"』</a></li><li><a href=dispbbs.aspx?boardid="+BoardID.Value+"&rootid="+rootid+">您所发表的帖子</a></li>");
 				} else {
 					rs.Close();
 					founderr=true;

@@ -225,10 +225,10 @@ namespace mirenix
             }
             else
             {
-                string oldpw = Request.Form["_userpassword"].ToString();
-                if (oldpw == rs.GetValue(0).ToString()
+                string password = Request.Form["_userpassword"].ToString();
+                if (password == rs.GetValue(0).ToString()
                     || FormsAuthentication.HashPasswordForStoringInConfigFile(
-                        oldpw, "md5") == rs.GetValue(0).ToString())
+                        password, "md5") == rs.GetValue(0).ToString())
                 {
                     rs.Close();
 
@@ -281,23 +281,23 @@ namespace mirenix
                     }
                     else
                     {
-                        int htmlstr = 1;
+                        int intHtml = 1;
                         int isubb = 1;
-                        int email0 = 0;
-                        int sign0 = 0;
-                        if (email.Checked) { email0 = 1; }
-                        if (sign.Checked) { sign0 = 1; }
+                        int intEmail = 0;
+                        int intMark = 0;
+                        if (email.Checked) { intEmail = 1; }
+                        if (sign.Checked) { intMark = 1; }
 
                         command = new OleDbCommand("update [bbs] set pic = @pic, title = @title, content = @content, ishtml = @ishtml, isubb = @isubb, changetime = @changetime, ip = @ip, remail = @remail, mark = @mark where id = @id", obj.mdbconn);
                         command.Parameters.Add(new OleDbParameter("@pic", OleDbType.Char)).Value = Request.Form["Expression"].ToString();
                         command.Parameters.Add(new OleDbParameter("@title", OleDbType.Char)).Value = obj.rebadword(subject.Value);
                         command.Parameters.Add(new OleDbParameter("@content", OleDbType.VarChar)).Value = Server.HtmlDecode(obj.rebadword(strBody));
-                        command.Parameters.Add(new OleDbParameter("@ishtml", OleDbType.Integer)).Value = htmlstr;
+                        command.Parameters.Add(new OleDbParameter("@ishtml", OleDbType.Integer)).Value = intHtml;
                         command.Parameters.Add(new OleDbParameter("@isubb", OleDbType.Integer)).Value = isubb;
                         command.Parameters.Add(new OleDbParameter("@changetime", OleDbType.Date)).Value = DateTime.Now;
                         command.Parameters.Add(new OleDbParameter("@ip", OleDbType.Char)).Value = Request.ServerVariables["REMOTE_ADDR"].ToString();
-                        command.Parameters.Add(new OleDbParameter("@remail", OleDbType.Integer)).Value = email0;
-                        command.Parameters.Add(new OleDbParameter("@mark", OleDbType.Integer)).Value = sign0;
+                        command.Parameters.Add(new OleDbParameter("@remail", OleDbType.Integer)).Value = intEmail;
+                        command.Parameters.Add(new OleDbParameter("@mark", OleDbType.Integer)).Value = intMark;
                         command.Parameters.Add(new OleDbParameter("@id", OleDbType.Integer)).Value = int.Parse(_changeID.Value);
                         command.ExecuteNonQuery();
 
@@ -330,7 +330,7 @@ namespace mirenix
                         main.Visible = false;
                         success.Visible = true;
                         string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
-                        Label3.Text = obj.finsishetr("帖子修改成功！", encodedurl, "<li><a href=list.aspx?classid=" + _ClassID.Value + "&boardid=" + _BoardID.Value + ">『" + obj.getname(int.Parse(_BoardID.Value), 2) + "』</a></li><li><a href=\"" + encodedurl + "\">您所修改的帖子</a></li>");
+                        Label3.Text = obj.finishstr("帖子修改成功！", encodedurl, "<li><a href=list.aspx?classid=" + _ClassID.Value + "&boardid=" + _BoardID.Value + ">『" + obj.getname(int.Parse(_BoardID.Value), 2) + "』</a></li><li><a href=\"" + encodedurl + "\">您所修改的帖子</a></li>");
                     }
                 }
                 else

@@ -123,7 +123,7 @@ namespace mirenix
 		}
 
 		//操作成功的提示框，几秒后转到 url
-		public string finsishetr(string title, string url, string items)
+		public string finishstr(string title, string url, string items)
 		{
 			return "<meta http-equiv=refresh content=\"3;URL=" + url + "\"><table cellSpacing=1 cellPadding=3 width=97% align=center bgColor=" + tablebackcolor + " border=0><tr><td background=" + tabletitlecolor + " align=center><b>" + title + "</b></td></tr><tr><td width=100% bgColor=" + tablebodycolor + "><br><ul>" + items + "</ul>三秒后自动返回。</td></tr></table>";
 		}

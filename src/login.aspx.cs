@@ -44,14 +44,14 @@ public class login : System.Web.UI.Page
             }
         if (Request.Cookies["bbslogin"] == null || Request.Cookies["bbslogin"].ToString() == "")
         {
-            string temp = Request.RawUrl;
+            string selfurl = Request.RawUrl;
             HttpCookie cookiebbslogin = new HttpCookie("bbslogin");
             cookiebbslogin["userid"] = "";
             cookiebbslogin["userpassword"] = "";
             cookiebbslogin["usergrade"] = "0";
             cookiebbslogin["savedate"] = "0";
             Response.Cookies.Add(cookiebbslogin);
-            Response.Write("<meta http-equiv=refresh content=\"0;URL="+HttpUtility.HtmlAttributeEncode(temp)+"\">");
+            Response.Write("<meta http-equiv=refresh content=\"0;URL="+HttpUtility.HtmlAttributeEncode(selfurl)+"\">");
             Response.End();
         }
         else
@@ -163,7 +163,7 @@ public class login : System.Web.UI.Page
                         command.ExecuteNonQuery();
                     }
                     string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
-                    successinfo.Text = obj.finsishetr("登陆成功！", encodedurl, "<li><a href=\"" + encodedurl + "\">您刚才访问得页面</a></li>");
+                    successinfo.Text = obj.finishstr("登陆成功！", encodedurl, "<li><a href=\"" + encodedurl + "\">您刚才访问得页面</a></li>");
                     command.Dispose();
                     obj.mdbconn.Close();
                     obj.mdbconn.Dispose();
@@ -286,7 +286,7 @@ public class login : System.Web.UI.Page
             }
             justurl = obj.LocalUrl(Request.Form["comeurl"].ToString());
             string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
-            successinfo.Text = obj.finsishetr("登陆成功！", encodedurl, "<li><a href=\"" + encodedurl + "\">您刚才访问得页面</a></li>");
+            successinfo.Text = obj.finishstr("登陆成功！", encodedurl, "<li><a href=\"" + encodedurl + "\">您刚才访问得页面</a></li>");
             pageinfo.Visible = false;
             loginchk.Visible = false;
             success.Visible = true;

@@ -120,7 +120,7 @@ namespace mirenix
 					userid = bbscookie["userid"].ToString();
 					userpassword = bbscookie["userpassword"].ToString();
 					UserID.Value = userid;
-					int usergroup = obj.usergrade(userid);
+					int usergrade = obj.usergrade(userid);
 					if(obj.olelogin(userid,userpassword) == false)
 					{
 						founderr = true;
@@ -129,15 +129,15 @@ namespace mirenix
 					}
 					else
 					{
-						obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),usergroup,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
+						obj.userlogin(userid,pagename,Request.ServerVariables["REMOTE_ADDR"].ToString(),usergrade,Request.ServerVariables["REMOTE_ADDR"].Replace(".",""));
 					}
-					if(obj.status_bbsBoard(int.Parse(boardid),usergroup) == "")
+					if(obj.status_bbsBoard(int.Parse(boardid),usergrade) == "")
 					{
 					}
 					else
 					{
 						founderr = true;
-						errmsg += (obj.status_bbsBoard(int.Parse(boardid),usergroup));
+						errmsg += (obj.status_bbsBoard(int.Parse(boardid),usergrade));
 					}
 					if(founderr == true)
 					{
@@ -254,7 +254,7 @@ namespace mirenix
 									main.Visible = false;
 									success.Visible = true;
 									string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
-									Label3.Text = obj.finsishetr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(Request.Form["classid"].ToString())+"&boardid="+int.Parse(Request.Form["boardid"].ToString())+">『"+obj.getname(int.Parse(Request.Form["boardid"].ToString()),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
+									Label3.Text = obj.finishstr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(Request.Form["classid"].ToString())+"&boardid="+int.Parse(Request.Form["boardid"].ToString())+">『"+obj.getname(int.Parse(Request.Form["boardid"].ToString()),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
 								}
 								else
 								{
@@ -398,14 +398,14 @@ namespace mirenix
 					strselectsql = "update [bbs_sysconfig] set todaynum = todaynum + 1, bbsnum = bbsnum + 1";
 					command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
 					command.ExecuteNonQuery();
-					string title2 = "";
+					string title = "";
 					string adduser = "";
 					string addtime = "";
 					command = new System.Data.OleDb.OleDbCommand("select hf,title,userid,addtime from [topic] where id = "+int.Parse(rootid),obj.mdbconn);
 					rs = command.ExecuteReader();
 					if(rs.Read())
 					{
-						title2 = rs.GetValue(1).ToString();
+						title = rs.GetValue(1).ToString();
 						adduser = rs.GetValue(2).ToString();
 						addtime = rs.GetValue(3).ToString();
 						if(rs.GetValue(0).ToString() == "10")
@@ -419,7 +419,7 @@ namespace mirenix
 					else rs.Close();
 					strselectsql = "update [bbsboard] set articleid = "+int.Parse(rootid)+", title = @title, adduser = @adduser, addtime = @addtime, todaynum = todaynum + 1, totalnum = totalnum + 1 where boardid = " + int.Parse(BoardID.Value);
 					command = new System.Data.OleDb.OleDbCommand(strselectsql,obj.mdbconn);
-					command.Parameters.Add(new OleDbParameter("@title",title2));
+					command.Parameters.Add(new OleDbParameter("@title",title));
 					command.Parameters.Add(new OleDbParameter("@adduser",adduser));
 					command.Parameters.Add(new OleDbParameter("@addtime",addtime));
 					command.ExecuteNonQuery();
@@ -432,7 +432,7 @@ namespace mirenix
 					main.Visible = false;
 					success.Visible = true;
 					string encodedurl = HttpUtility.HtmlAttributeEncode(justurl);
-					Label3.Text = obj.finsishetr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(ClassID.Value)+"&boardid="+int.Parse(BoardID.Value)+">『"+obj.getname(int.Parse(BoardID.Value),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
+					Label3.Text = obj.finishstr("回复帖子成功！",encodedurl,"<li><a href=list.aspx?classid="+int.Parse(ClassID.Value)+"&boardid="+int.Parse(BoardID.Value)+">『"+obj.getname(int.Parse(BoardID.Value),2)+"』</a></li><li><a href=\""+encodedurl+"\">您所回复的帖子</a></li>");
 				}
 				else
 				{

@@ -206,9 +206,9 @@ namespace mirenix
 
 					strSql="select id,title,userid,type,addtime,rootid,boardid FROM " + sql +strorder;
 
-					OleDbDataAdapter myCommand=new OleDbDataAdapter(strSql,obj.mdbconn);
-					addParams(myCommand.SelectCommand);
-					myCommand.Fill(ds,startrecord,intPageSize,"bbs");
+					OleDbDataAdapter myDataAdapter=new OleDbDataAdapter(strSql,obj.mdbconn);
+					addParams(myDataAdapter.SelectCommand);
+					myDataAdapter.Fill(ds,startrecord,intPageSize,"bbs");
 		
 					list.DataSource=ds.Tables["bbs"].DefaultView;
 					list.DataBind();
@@ -216,7 +216,7 @@ namespace mirenix
 					searchform.Visible=false;
 					main.Visible=true;
 					list.Dispose();
-					myCommand.Dispose();
+					myDataAdapter.Dispose();
 					ds.Clear();
                     ds.Dispose();
 

@@ -131,14 +131,14 @@ namespace mirenix
 
 					DataSet ds=new DataSet();
 
-					OleDbDataAdapter myCommand=new OleDbDataAdapter(sql,obj.mdbconn);
-					myCommand.SelectCommand.Parameters.Add(new OleDbParameter("?",u));
-					myCommand.Fill(ds,"user");
+					OleDbDataAdapter myDataAdapter=new OleDbDataAdapter(sql,obj.mdbconn);
+					myDataAdapter.SelectCommand.Parameters.Add(new OleDbParameter("?",u));
+					myDataAdapter.Fill(ds,"user");
 		
 					list.DataSource=ds.Tables["user"].DefaultView;
 					list.DataBind();
 					list.Dispose();
-					myCommand.Dispose();
+					myDataAdapter.Dispose();
 					ds.Clear();
                     ds.Dispose();
 
