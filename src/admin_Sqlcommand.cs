@@ -18,14 +18,12 @@ namespace mirenix
 			System.Web.HttpCookie cookie_user = Request.Cookies["bbslogin"];
 			if(cookie_user==null || cookie_user.ToString()=="") 
 			{
-				// Resets bbslogin to empty values before the redirect.
 				System.Web.HttpCookie cookie1 = new System.Web.HttpCookie("bbslogin");
 				cookie1["userid"]="";
 				cookie1["userpassword"]="";
 				cookie1["usergrade"]="0";
 				cookie1["savedate"]="0";
 				Response.Cookies.Add(cookie1);
-				// Client-side redirect with zero delay.
 				Response.Write("<meta http-equiv=refresh content=\"0;URL=login.aspx\">");
 				Response.End();
 			}

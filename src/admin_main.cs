@@ -20,16 +20,12 @@ namespace mirenix
 			System.Web.HttpCookie cookie_user = Request.Cookies["bbslogin"];
 			if(cookie_user==null || cookie_user.ToString()=="") 
 			{
-				// Writes an empty bbslogin cookie with grade and savedate 0 before sending the
-				// visitor to the login page.
 				System.Web.HttpCookie cookie1 = new System.Web.HttpCookie("bbslogin");
 				cookie1["userid"]="";
 				cookie1["userpassword"]="";
 				cookie1["usergrade"]="0";
 				cookie1["savedate"]="0";
 				Response.Cookies.Add(cookie1);
-				// Meta refresh with delay 0 redirects from the page body, not via an HTTP
-				// redirect.
 				Response.Write("<meta http-equiv=refresh content=\"0;URL=login.aspx\">");
 				Response.End();
 			}
@@ -51,8 +47,6 @@ namespace mirenix
 					//判断是否不独立窗口登陆
 					if(Session["adminid"]==null || Session["adminLevel"]==null)
 					{
-						// Sets the parent frame's location so the admin login replaces the whole
-						// frameset.
 						Response.Write("<script>parent.location.href='admin_login.aspx';</script>");
 						Response.End();
 					}
@@ -63,7 +57,6 @@ namespace mirenix
 
 		override protected void OnInit(EventArgs e)
 		{
-			// Wires Page_Load to Load before base OnInit runs.
 			InitializeComponent();
 			base.OnInit(e);
 		}
