@@ -18,15 +18,15 @@ namespace mirenix
 			string code = "";
 			for (int i = 0; i < 4; i++)
 				code += chars[random.Next(chars.Length)];
-			Session["ValidateCode"] = code.ToUpper();
+			Session["ValidateCode"] = code;
 
 			Bitmap image = new Bitmap(60, 22);
 			Graphics g = Graphics.FromImage(image);
 			g.Clear(Color.White);
 			for (int i = 0; i < 10; i++)
-				g.DrawLine(Pens.Silver, random.Next(60), random.Next(22), random.Next(60), random.Next(22));
+				g.DrawLine(Pens.Silver, random.Next(image.Width), random.Next(image.Height), random.Next(image.Width), random.Next(image.Height));
 			g.DrawString(code, new Font("DejaVu Sans", 12, FontStyle.Bold), Brushes.DarkBlue, 2, 1);
-			g.DrawRectangle(Pens.Gray, 0, 0, 59, 21);
+			g.DrawRectangle(Pens.Gray, 0, 0, image.Width - 1, image.Height - 1);
 			MemoryStream ms = new MemoryStream();
 			image.Save(ms, ImageFormat.Gif);
 			g.Dispose();
