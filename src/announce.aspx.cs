@@ -197,9 +197,10 @@ namespace mirenix {
 					} else {
 						strSaveContent=Editor1.Text.Replace("\"","'");
 					}
-					if (obj.status_bbsBoard(int.Parse(BoardID.Value),obj.usergrade(UserID.Value))!="") {
+					string boardstatus=obj.status_bbsBoard(int.Parse(BoardID.Value),obj.usergrade(UserID.Value));
+					if (boardstatus!="") {
 						founderr=true;
-						errmsg+=obj.status_bbsBoard(int.Parse(BoardID.Value),obj.usergrade(UserID.Value));
+						errmsg+=boardstatus;
 					}
 
 					if (founderr==true) {
