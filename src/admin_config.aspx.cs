@@ -109,7 +109,9 @@ namespace mirenix
 				ds.Tables[1].Rows[18][1] = tableleftcolor.Text;
 				ds.Tables[1].Rows[19][1] = tablebodycolor.Text;
 				ds.AcceptChanges();
-				ds.WriteXml(pathstr);
+				//Web.config 一改站点就重启，会打断正在写的文件：先写到旁边，再一次换上
+				ds.WriteXml(pathstr + ".new");
+				System.IO.File.Replace(pathstr + ".new", pathstr, null);
 				ds.Clear();
 
 				message.InnerHtml = "<p align=center><font color=red>系统设置修改成功！！请重新 <a href='admin_login.aspx' target=_parent>登陆管理</a>。</font></p>";
