@@ -75,10 +75,11 @@ namespace mirenix
 			
 
 				//验证是什么操作
-				int index_Select = strSql.IndexOf("select",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
-				int index_Update = strSql.IndexOf("update",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
-				int index_Insert = strSql.IndexOf("insert",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
-				int index_Delete = strSql.IndexOf("delete",0,Math.Min(6,strSql.Length),StringComparison.OrdinalIgnoreCase);
+				int head = Math.Min(6,strSql.Length);
+				int index_Select = strSql.IndexOf("select",0,head,StringComparison.OrdinalIgnoreCase);
+				int index_Update = strSql.IndexOf("update",0,head,StringComparison.OrdinalIgnoreCase);
+				int index_Insert = strSql.IndexOf("insert",0,head,StringComparison.OrdinalIgnoreCase);
+				int index_Delete = strSql.IndexOf("delete",0,head,StringComparison.OrdinalIgnoreCase);
 				if (index_Select == 0) 
 				{
 					doSelect(strSql);
